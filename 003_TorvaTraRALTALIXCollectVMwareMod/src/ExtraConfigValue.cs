@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace TorvaTra.RALTALIX.CollectVMwareModel
+{
+    public class ExtraConfigValue
+    {
+        public string Key { get; set; }
+        public List<ColumnValue> Lines { get; set; }
+
+        public ExtraConfigValue() { }
+
+        public ExtraConfigValue(OptionValue value)
+        {
+            if (value == null)
+                return;
+
+            this.Key = value.key;
+
+            var str = value.StringValue;
+
+            if (string.IsNullOrEmpty(str))
+                return;
+
+            int idx = 0;
+
+            var list = str.Split('\n')?.Select(o => o?.TrimEnd('\r'))?.Select(o =>
+            {
+                int i = idx;
+                idx++;
+
+                return new ColumnValue(o, i);
+
+            })?.ToList();
+
+            this.Lines = list == null || !list.Any() ? null : list;
+        }
+    }
+}

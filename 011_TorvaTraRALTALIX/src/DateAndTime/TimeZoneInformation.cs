@@ -1,0 +1,38 @@
+using TorvaTra.RALTALIX.RegistryAccess;
+using TorvaTra.RALTALIX.CustomExtensions;
+
+namespace TorvaTra.RALTALIX.DateAndTime
+{
+    /// <summary>
+    /// 時刻とタイムゾーン
+    /// </summary>
+    public class TimeZoneInformation
+    {
+        private string _dynamicDaylightTimeDisabled;
+        public string DynamicDaylightTimeDisabled { get { return _dynamicDaylightTimeDisabled; } }
+        private string _timeZoneKeyName;
+        public string TimeZoneKeyName { get { return _timeZoneKeyName; } }
+        private string _timeZoneDisplayName;
+        public string TimeZoneDisplayName { get { return _timeZoneDisplayName; } }
+        private string _supportsDaylightSavingTime;
+        public string SupportsDaylightSavingTime { get { return _supportsDaylightSavingTime; } }
+
+        public TimeZoneInformation()
+        {
+            var dict = RegDateAndTime.TimeZoneInformation;
+            // dict is used without a null check, so a missing registry key throws here. Flag
+            // values go through FormatBoolString, like the other collectors.
+            _dynamicDaylightTimeDisabled = CollectCommon.FormatBoolString(dict.GetValueOrDefault("DynamicDaylightTimeDisabled", null));
+            _timeZoneKeyName = dict.GetValueOrDefault("TimeZoneKeyName", null);
+
+            // An unknown or null key name makes FindSystemTimeZoneById throw, so the display name
+            // and DST fields are filled only for a zone that resolves.
+            var coreName = System.TimeZoneInfo.FindSystemTimeZoneById(_timeZoneKeyName);
+            if (coreName != null)
+            {
+                _timeZoneDisplayName = coreName.DisplayName;
+                _supportsDaylightSavingTime = CollectCommon.FormatBoolString(coreName.SupportsDaylightSavingTime);
+            }
+        }
+    }
+}
