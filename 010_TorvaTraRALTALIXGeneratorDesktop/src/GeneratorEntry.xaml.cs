@@ -938,7 +938,7 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
 				return;
 			}
 
-			Process.Start(new ProcessStartInfo(uri));
+			Process.Start(new ProcessStartInfo(uri) { UseShellExecute = true });
 			e.Handled	= true;
 		}
 

@@ -308,7 +308,7 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
             try
             {
                 // Opens the file with its associated program through the shell.
-                System.Diagnostics.Process.Start(helpFilePath);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(helpFilePath) { UseShellExecute = true });
             }
             catch (Exception ex)
             {
@@ -326,7 +326,7 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             // 編集画面以外ではメッセージを表示せず処理を行う。
-            if (!String.Equals(frame.Content.GetType().Name, "GeneratorEntry",
+            if (!String.Equals(frame.Content?.GetType().Name, "GeneratorEntry",
                                System.StringComparison.OrdinalIgnoreCase))
             {
                 return;

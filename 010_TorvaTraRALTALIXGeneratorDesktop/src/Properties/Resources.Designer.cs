@@ -165,7 +165,7 @@ namespace TorvaTra.RALTALIX.Generator.Desktop.Properties {
         }
         
         /// <summary>
-        ///   利用者 {0}：利用可能端末数 {1} のようなローカライズされた文字列を検索します。
+        ///   利用者 {0} のようなローカライズされた文字列を検索します。
         /// </summary>
         public static string FormatUserNameText {
             get {
