@@ -18,7 +18,7 @@ namespace TorvaTra.RALTALIX.CollectAwsModel.S3
                 return;
             }
 
-            EnableMfaDelete = origin.EnableMfaDelete;
+            EnableMfaDelete = origin.EnableMfaDelete ?? false;
             // Keeps the status as its string value.
             Status = origin.Status?.Value;
         }
