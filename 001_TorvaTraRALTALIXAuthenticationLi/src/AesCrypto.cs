@@ -84,7 +84,7 @@ namespace TorvaTra.RALTALIX.AuthenticationLib
 					// Padded plaintext is never longer than the ciphertext, so data.Length is
 					// enough. The array is then trimmed to the bytes actually read.
 					byte[] array = new byte[data.Length];
-					int count = cryptoStream.Read(array, 0, array.Length);
+					int count = cryptoStream.ReadAtLeast(array, array.Length, throwOnEndOfStream: false);
 					Array.Resize(ref array, count);
 					return array;
 				}

@@ -1,0 +1,11 @@
+using System;
+
+namespace TorvaTra.RALTALIX.AuthenticationLib.Exceptions
+{
+	public class KeyFileException : Exception
+	{
+		public KeyFileException(string message) : base(message)
+		{
+		}
+	}
+}
