@@ -617,7 +617,7 @@ namespace TorvaTra.RALTALIX.Generator.Core
                         stream.CopyTo(ms);
                     }
 
-                    return JsonSerializer.Deserialize<CollectVersionInfo>(ms.ToArray());
+                    return JsonSerializer.Deserialize<CollectVersionInfo>(ms.ToArray(), new JsonSerializerOptions() { PropertyNameCaseInsensitive = true });
                 } 
             }
         }
