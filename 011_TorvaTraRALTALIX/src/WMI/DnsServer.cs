@@ -259,7 +259,7 @@ namespace TorvaTra.RALTALIX.WMI
                 // KEY=IPアドレス、VALUE=FQDN
                 Dictionary<string, string> dic = new Dictionary<string, string>();
 
-                List<ManagementBaseObject> managementBaseObject = WMIUtil.ConvertObjectToManagementBaseObject(source);
+                List<ManagementBaseObject> managementBaseObject = WMIUtil.ConvertObjectToManagementBaseObject(source).ToList();
                 foreach (ManagementBaseObject mo in managementBaseObject)
                 {
                     RegDataDictionary regData = ToRegDataForResourceRecord(mo);
@@ -512,7 +512,7 @@ namespace TorvaTra.RALTALIX.WMI
                     return results;
                 }
 
-                List<ManagementBaseObject> managementBaseObject = WMIUtil.ConvertObjectToManagementBaseObject(source);
+                List<ManagementBaseObject> managementBaseObject = WMIUtil.ConvertObjectToManagementBaseObject(source).ToList();
                 foreach (ManagementBaseObject mo in managementBaseObject)
                 {
                     object recordType = mo[PropertyNameRecordType];
