@@ -25,10 +25,8 @@ namespace TorvaTra.RALTALIXReportLib.Convert
             }
 
             Match m = Regex.Match(data, reg);
-            // Regex.Match never returns null and a failed match still reports every group, so this
-            // guard does not reject non-matching input; such input reaches int.Parse with an empty
-            // string.
-            if (m == null || m.Groups.Count < 4)
+            // Input that does not match the pattern is returned unchanged.
+            if (m == null || !m.Success || m.Groups.Count < 4)
             {
                 return data;
             }
@@ -78,9 +76,7 @@ namespace TorvaTra.RALTALIXReportLib.Convert
             }
 
             Match m = Regex.Match(data, reg);
-            // As in CheckBoxTreeFormat, the group count is the same whether or not the pattern
-            // matched.
-            if (m == null || m.Groups.Count < 3)
+            if (m == null || !m.Success || m.Groups.Count < 3)
             {
                 return data;
             }
