@@ -34,7 +34,8 @@ namespace TorvaTra.RALTALIX.RegistryAccess
         /// </summary>
         private static string GetAuthSetData(string store, string authSets, string authSetId)
         {
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(store + @"\" + authSets))
+            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
+            using (RegistryKey key = baseKey.OpenSubKey(store + @"\" + authSets))
             {
                 return key?.GetValue(authSetId)?.ToString();
             }
@@ -46,7 +47,8 @@ namespace TorvaTra.RALTALIX.RegistryAccess
         private static string[] GetAuthSetProposals(string store, string authSets, string authSetId)
         {
             if (string.IsNullOrEmpty(authSetId)) { return null; }
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(store + @"\" + authSets + @"\" + authSetId))
+            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
+            using (RegistryKey key = baseKey.OpenSubKey(store + @"\" + authSets + @"\" + authSetId))
             {
                 if (key == null) { return null; }
                 return key.GetValueNames()

@@ -16,7 +16,8 @@ namespace TorvaTra.RALTALIX.RegistryAccess
         public static Dictionary<string, object> GetLocalMachineData(string subKey)
         {
             var result = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(subKey))
+            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
+            using (RegistryKey key = baseKey.OpenSubKey(subKey))
             {
                 if (key == null) { return result; }
                 foreach (string name in key.GetValueNames())
