@@ -3,7 +3,7 @@ using TorvaTra.RALTALIX.WMI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static TorvaTra.RALTALIX.CustomExtensions;
+using TorvaTra.RALTALIX.CustomExtensions;
 
 namespace TorvaTra.RALTALIX
 {

@@ -7,7 +7,7 @@ using System.Management.Automation.Runspaces;
 using TorvaTra.RALTALIX.Common;
 using TorvaTra.RALTALIX.Config;
 using TorvaTra.RALTALIX.CollectSequence;
-using TorvaTra.RALTALIX.Output;
+using TorvaTra.RALTALIX.Outputs;
 using TorvaTra.RALTALIX.Properties;
 using System.Security.Cryptography;
 namespace TorvaTra.RALTALIX

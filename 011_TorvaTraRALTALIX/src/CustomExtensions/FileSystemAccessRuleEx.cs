@@ -34,7 +34,7 @@ namespace TorvaTra.RALTALIX.CustomExtensions
 
             // parent folder.
             var parent = Directory.GetParent(path).FullName;
-            var parentSecurity = Directory.GetAccessControl(parent);
+            var parentSecurity = new DirectoryInfo(parent).GetAccessControl();
             var parentRules = parentSecurity.GetAccessRules(true, true, typeof(NTAccount));
             var target =
                 parentRules.OfType<FileSystemAccessRule>().FirstOrDefault(

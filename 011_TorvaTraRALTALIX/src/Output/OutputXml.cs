@@ -7,7 +7,7 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using TorvaTra.RALTALIX.Config;
-namespace TorvaTra.RALTALIX.Output
+namespace TorvaTra.RALTALIX.Outputs
 {
     /// <summary>
     /// Output data contains API information
