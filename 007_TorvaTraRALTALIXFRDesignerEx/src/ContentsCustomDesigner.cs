@@ -9,9 +9,7 @@ using TorvaTra.RALTALIX.FRDesignConfig;
 using TorvaTra.RALTALIX.FRDesignConfig.Extensions;
 
 using FastReport;
-using FastReport.Code;
 using FastReport.Data;
-using FastReport.Preview;
 using FastReport.Table;
 using FastReport.Utils;
 

@@ -236,6 +236,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
                         // sub-table cell still shows in the table flushed above the sub-table.
                         if (headerList.Any())
                             list.Add(headerList.ToArray());
+                        headerList.Clear();
                         //移除内部线
                         if (!visibleInnerLine)
                             RemoveInnerLine(ref list);
