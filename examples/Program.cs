@@ -18,6 +18,7 @@ namespace TorvaTra.RALTALIX.Examples
             ["aws"] = AwsExample.Run,
             ["vmware"] = VMwareExample.Run,
             ["reportlib"] = ReportLibExample.Run,
+            ["designers"] = FastReportDesignersExample.Run,
         };
 
         private static int Main(string[] args)
