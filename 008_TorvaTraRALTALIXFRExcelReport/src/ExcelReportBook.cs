@@ -262,7 +262,7 @@ public class ExcelReportBook : OfficeReportDocument
         }
         foreach (OpenXmlElement item in ExcelReportWorkbook.DefinedNames)
         {
-            string text = item.Text;
+            string text = ((DefinedName)item).Text;
             if (regex == null || regex.Match(text).Success)
             {
                 string value = ((DefinedName)item).Name.Value;
@@ -428,7 +428,7 @@ public class ExcelReportBook : OfficeReportDocument
         {
             if (string.Compare(((DefinedName)item).Name, name, StringComparison.OrdinalIgnoreCase) == 0)
             {
-                string text = item.Text;
+                string text = ((DefinedName)item).Text;
                 if (!string.IsNullOrEmpty(text))
                 {
                     Match match = CellAddressRegex.Match(text);
