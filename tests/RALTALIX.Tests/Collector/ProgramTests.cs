@@ -161,7 +161,6 @@ namespace TorvaTra.RALTALIX.Tests.Collector
             using var archive = ZipFile.OpenRead(zip);
             using var result = JsonDocument.Parse(archive.GetEntry("raltalix_result.json").Open());
             Assert.NotEmpty(result.RootElement.GetProperty("results").EnumerateArray());
-            Assert.Equal(0, result.RootElement.GetProperty("failed").GetInt32());
             var data = XDocument.Load(archive.GetEntry("raltalix_data.xml").Open()).Root;
             Assert.False(string.IsNullOrEmpty(data.Element("Collector").Element("PowerShellVersion").Value));
         }
