@@ -34,6 +34,8 @@ namespace FastReport.Export.OoXML
         {
             using (var doc = SpreadsheetDocument.Create(stream, SpreadsheetDocumentType.Workbook))
             {
+                // Writes the core properties part that Office documents carry.
+                doc.PackageProperties.Created = DateTime.Now;
                 var workbookPart = doc.AddWorkbookPart();
                 workbookPart.Workbook = new Workbook();
                 var sheets = workbookPart.Workbook.AppendChild(new Sheets());

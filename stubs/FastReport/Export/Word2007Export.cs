@@ -1,6 +1,7 @@
 // Stand-in for the FastReport report engine (its DOCX export): written from the calls in parts
 // 006 and 007, not the engine's code. Writes each prepared page as a heading and a table through
 // DocumentFormat.OpenXml.
+using System;
 using System.IO;
 using System.Linq;
 using DocumentFormat.OpenXml;
@@ -31,6 +32,8 @@ namespace FastReport.Export.OoXML
         {
             using (var doc = WordprocessingDocument.Create(stream, WordprocessingDocumentType.Document))
             {
+                // Writes the core properties part that Office documents carry.
+                doc.PackageProperties.Created = DateTime.Now;
                 var mainPart = doc.AddMainDocumentPart();
                 var body = new Body();
                 var rule = RowHeight == RowHeightType.Exact ? HeightRuleValues.Exact : HeightRuleValues.AtLeast;
@@ -59,6 +62,8 @@ namespace FastReport.Export.OoXML
                     body.Append(table);
                     body.Append(Paragraph(string.Empty));
                 }
+                // A4 portrait, in twentieths of a point.
+                body.Append(new SectionProperties(new PageSize { Width = 11906, Height = 16838 }));
                 mainPart.Document = new Document(body);
                 mainPart.Document.Save();
             }

@@ -1,5 +1,4 @@
 using System.Data;
-using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -96,7 +95,7 @@ namespace TorvaTra.RALTALIX.Tests.FastReport
             Assert.Equal(3, tables.Count);
             Assert.IsType<ContainerObject>(band.ChildObjects[2]);
             Assert.Equal(new[] { "Policy", "Setting" }, Texts(tables[0].Rows[0]));
-            Assert.Equal(FontStyle.Bold, ((TableCell)tables[0].Rows[0].ChildObjects[0]).Font.Style);
+            Assert.Equal("Bold", ((TableCell)tables[0].Rows[0].ChildObjects[0]).Font.Style.ToString());
             var padded = Assert.IsType<TableCell>(Assert.Single(tables[0].Rows[1].ChildObjects));
             Assert.Equal(("Audit logon", 2), (padded.Text, padded.ColSpan));
             Assert.Equal(new[] { "Audit account", "Enabled" }, Texts(tables[2].Rows[0]));
