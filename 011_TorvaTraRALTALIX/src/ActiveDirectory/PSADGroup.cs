@@ -11,37 +11,37 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
 		/// <summary>
 		/// アカウント名
 		/// </summary>
-		[DirectXmlProperty(sort: 1, SourceName = "CanonicalName", Asc = 1)]
+		[DirectXmlProperty(order: 1, SourceName = "CanonicalName", Asc = 1)]
 		public object CanonicalName { get; set; }
 
 		/// <summary>
 		/// 名前（相対識別名）
 		/// </summary>
-		[DirectXmlProperty(sort: 2, SourceName = "Name")]
+		[DirectXmlProperty(order: 2, SourceName = "Name")]
 		public object Name { get; set; }
 
 		/// <summary>
 		/// グループの識別名
 		/// </summary>
-		[DirectXmlProperty(sort: 3, SourceName = "DistinguishedName")]
+		[DirectXmlProperty(order: 3, SourceName = "DistinguishedName")]
 		public object DistinguishedName { get; set; }
 
 		/// <summary>
 		/// グループのカテゴリ
 		/// </summary>
-		[DirectXmlProperty(sort: 4, SourceName = "GroupCategory")]
+		[DirectXmlProperty(order: 4, SourceName = "GroupCategory")]
 		public object GroupCategory { get; set; }
 
 		/// <summary>
 		/// グループのスコープ
 		/// </summary>
-		[DirectXmlProperty(sort: 5, SourceName = "GroupScope")]
+		[DirectXmlProperty(order: 5, SourceName = "GroupScope")]
 		public object GroupScope { get; set; }
 
 		/// <summary>
 		/// 説明
 		/// </summary>
-		[DirectXmlProperty(sort: 6, SourceName = "Description")]
+		[DirectXmlProperty(order: 6, SourceName = "Description")]
 		public object Description { get; set; }
 
 		/// <summary>

@@ -9,31 +9,31 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
 		/// <summary>
 		/// アカウント名
 		/// </summary>
-		[DirectXmlProperty(sort: 1, SourceName = "CanonicalName", Asc = 1)]
+		[DirectXmlProperty(order: 1, SourceName = "CanonicalName", Asc = 1)]
 		public string CanonicalName { get; set; }
 
 		/// <summary>
 		/// 名前（相対識別名）
 		/// </summary>
-		[DirectXmlProperty(sort: 2, SourceName = "Name")]
+		[DirectXmlProperty(order: 2, SourceName = "Name")]
 		public string Name { get; set; }
 
 		/// <summary>
 		/// オブジェクトのクラス
 		/// </summary>
-		[DirectXmlProperty(sort: 3, SourceName = "ObjectClass")]
+		[DirectXmlProperty(order: 3, SourceName = "ObjectClass")]
 		public string ObjectClass { get; set; }
 
 		/// <summary>
 		/// 説明
 		/// </summary>
-		[DirectXmlProperty(sort: 4, SourceName = "Description")]
+		[DirectXmlProperty(order: 4, SourceName = "Description")]
 		public string Description { get; set; }
 
 		/// <summary>
 		/// 削除からの保護
 		/// </summary>
-		[DirectXmlProperty(sort: 5, SourceName = "ProtectedFromAccidentalDeletion")]
+		[DirectXmlProperty(order: 5, SourceName = "ProtectedFromAccidentalDeletion")]
 		public object ProtectedFromAccidentalDeletion { get; set; }
 
 		/// <summary>

@@ -11,25 +11,25 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
 		/// <summary>
 		/// 名前
 		/// </summary>
-		[DirectXmlProperty(sort: 1, SourceName = "Name")]
+		[DirectXmlProperty(order: 1, SourceName = "Name")]
 		public string Name { get; set; }
 
 		/// <summary>
 		/// 欲求される最低限の森のモード
 		/// </summary>
-		[DirectXmlProperty(sort: 2, SourceName = "RequiredForestMode")]
+		[DirectXmlProperty(order: 2, SourceName = "RequiredForestMode")]
 		public object RequiredForestMode { get; set; }
 
 		/// <summary>
 		/// 有効範囲
 		/// </summary>
-		[DirectXmlProperty(sort: 3, SourceName = "EnabledScopes", WithParentElementName = true, ConvertMethod = "ToStringList")]
+		[DirectXmlProperty(order: 3, SourceName = "EnabledScopes", WithParentElementName = true, ConvertMethod = "ToStringList")]
 		public IReadOnlyList<string> EnabledScopes { get; set; }
 
 		/// <summary>
 		/// 無効化可能か
 		/// </summary>
-		[DirectXmlProperty(sort: 4, SourceName = "IsDisableable")]
+		[DirectXmlProperty(order: 4, SourceName = "IsDisableable")]
 		public object IsDisableable { get; set; }
 
 		/// <summary>

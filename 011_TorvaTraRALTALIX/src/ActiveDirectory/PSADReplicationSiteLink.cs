@@ -16,49 +16,49 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
 		/// <summary>
 		/// 名前
 		/// </summary>
-		[DirectXmlProperty(sort: 1, SourceName = "Name")]
+		[DirectXmlProperty(order: 1, SourceName = "Name")]
 		public object Name { get; set; }
 
 		/// <summary>
 		/// サイト間トランスポートプロトコル
 		/// </summary>
-		[DirectXmlProperty(sort: 2, SourceName = "InterSiteTransportProtocol")]
+		[DirectXmlProperty(order: 2, SourceName = "InterSiteTransportProtocol")]
 		public object InterSiteTransportProtocol { get; set; }
 
 		/// <summary>
 		/// 説明
 		/// </summary>
-		[DirectXmlProperty(sort: 3, SourceName = "Description")]
+		[DirectXmlProperty(order: 3, SourceName = "Description")]
 		public object Description { get; set; }
 
 		/// <summary>
 		/// コスト
 		/// </summary>
-		[DirectXmlProperty(sort: 4, SourceName = "Cost")]
+		[DirectXmlProperty(order: 4, SourceName = "Cost")]
 		public object Cost { get; set; }
 
 		/// <summary>
 		/// 複製間隔(分)
 		/// </summary>
-		[DirectXmlProperty(sort: 5, SourceName = "ReplicationFrequencyInMinutes")]
+		[DirectXmlProperty(order: 5, SourceName = "ReplicationFrequencyInMinutes")]
 		public object ReplicationFrequencyInMinutes { get; set; }
 
 		/// <summary>
 		/// 保護
 		/// </summary>
-		[DirectXmlProperty(sort: 6, SourceName = "ProtectedFromAccidentalDeletion")]
+		[DirectXmlProperty(order: 6, SourceName = "ProtectedFromAccidentalDeletion")]
 		public object ProtectedFromAccidentalDeletion { get; set; }
 
 		/// <summary>
 		/// 含まれるサイト
 		/// </summary>
-		[DirectXmlProperty(sort: 7, SourceName = "SitesIncluded", WithParentElementName = true, ConvertMethod = "ToStringList")]
+		[DirectXmlProperty(order: 7, SourceName = "SitesIncluded", WithParentElementName = true, ConvertMethod = "ToStringList")]
 		public IReadOnlyList<string> SitesIncluded { get; set; }
 
 		/// <summary>
 		/// レプリケーションスケジュール
 		/// </summary>
-		[DirectXmlProperty(sort: 8, SourceName = "ReplicationSchedule", ChildSourceName = "RawSchedule", WithParentElementName = true, SetMethod = "SetReplicationSchedule")]
+		[DirectXmlProperty(order: 8, SourceName = "ReplicationSchedule", ChildSourceName = "RawSchedule", WithParentElementName = true, SetMethod = "SetReplicationSchedule")]
 		public IReadOnlyList<PSADScheduleDay> ReplicationSchedule => _replicationSchedule;
 
 		/// <summary>

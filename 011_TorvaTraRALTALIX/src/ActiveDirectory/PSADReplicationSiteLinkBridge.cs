@@ -11,31 +11,31 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
 		/// <summary>
 		/// 名前（相対識別名）
 		/// </summary>
-		[DirectXmlProperty(sort: 1, SourceName = "Name")]
+		[DirectXmlProperty(order: 1, SourceName = "Name")]
 		public object Name { get; set; }
 
 		/// <summary>
 		/// レプリケーション発生時に使用されるトランスポート
 		/// </summary>
-		[DirectXmlProperty(sort: 2, SourceName = "InterSiteTransportProtocol")]
+		[DirectXmlProperty(order: 2, SourceName = "InterSiteTransportProtocol")]
 		public object InterSiteTransportProtocol { get; set; }
 
 		/// <summary>
 		/// 説明
 		/// </summary>
-		[DirectXmlProperty(sort: 3, SourceName = "Description")]
+		[DirectXmlProperty(order: 3, SourceName = "Description")]
 		public object Description { get; set; }
 
 		/// <summary>
 		/// 削除からの保護
 		/// </summary>
-		[DirectXmlProperty(sort: 4, SourceName = "ProtectedFromAccidentalDeletion")]
+		[DirectXmlProperty(order: 4, SourceName = "ProtectedFromAccidentalDeletion")]
 		public object ProtectedFromAccidentalDeletion { get; set; }
 
 		/// <summary>
 		/// 含まれるサイトリンク一覧
 		/// </summary>
-		[DirectXmlProperty(sort: 5, SourceName = "SiteLinksIncluded", WithParentElementName = true, ConvertMethod = "ToStringList")]
+		[DirectXmlProperty(order: 5, SourceName = "SiteLinksIncluded", WithParentElementName = true, ConvertMethod = "ToStringList")]
 		public IReadOnlyList<string> SiteLinksIncluded { get; set; }
 
 		/// <summary>

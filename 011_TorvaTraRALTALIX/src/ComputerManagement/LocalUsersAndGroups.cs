@@ -41,7 +41,7 @@ namespace TorvaTra.RALTALIX.ComputerManagement
             this.Users = new List<UserSetting>();
             this.Groups = new List<GroupSetting>();
 
-            this.IsDC = ADCommon.IsDC();
+            this.IsDC = CurrentMachine.IsDomainController;
             _ldap = false;
 
             if (this.IsDC && ldap == 1)

@@ -20,7 +20,7 @@ namespace TorvaTra.RALTALIX.Security
 			var dirInfo = new DirectoryInfo(path);
 			if (!dirInfo.Exists) return new Tuple<string, List<RegDataDictionary>>(null, retSec);
 
-			var dirSecurity = Directory.GetAccessControl(path);
+			var dirSecurity = dirInfo.GetAccessControl();
 			var sddl = dirSecurity.GetSecurityDescriptorSddlForm(AccessControlSections.All);
 			// Includes both explicit and inherited rules, with accounts resolved to NTAccount
 			// names.
