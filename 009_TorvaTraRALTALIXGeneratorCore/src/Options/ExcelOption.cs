@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using TorvaTra.RALTALIX.FRDesignConfig;
 using TorvaTra.RALTALIX.FRExcelReport;
@@ -29,7 +30,9 @@ namespace TorvaTra.RALTALIX.Generator.Core.Options
             ExcelReportBook book;
             try
             {
-                book = new ExcelReportBook(config.Path, false);
+                // Opened from a copy in memory: the book opens editable only, and the option file
+                // itself is left untouched and may stay open elsewhere.
+                book = new ExcelReportBook(new MemoryStream(File.ReadAllBytes(config.Path)), true);
             }
             catch (Exception ex)
             {
