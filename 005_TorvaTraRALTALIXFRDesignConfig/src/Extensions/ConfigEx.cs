@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.Serialization.Json;
+using System.Text;
 
 namespace TorvaTra.RALTALIX.FRDesignConfig.Extensions
 {
@@ -26,7 +27,9 @@ namespace TorvaTra.RALTALIX.FRDesignConfig.Extensions
         /// </summary>
         public static T ToConfig<T>(this byte[] bytes)
         {
-            using (var ms = new MemoryStream(bytes))
+            // The JSON reader takes a BOM for data, so a leading one is skipped.
+            int offset = bytes.AsSpan().StartsWith(Encoding.UTF8.Preamble) ? Encoding.UTF8.Preamble.Length : 0;
+            using (var ms = new MemoryStream(bytes, offset, bytes.Length - offset))
             {
                 var serializer = new DataContractJsonSerializer(typeof(T), new DataContractJsonSerializerSettings() { UseSimpleDictionaryFormat = true });
                 return (T)serializer.ReadObject(ms);
