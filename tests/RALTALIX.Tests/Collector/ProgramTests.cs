@@ -20,7 +20,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector
     }
 
     /// <summary>
-    /// The collector from its command line (C1-C4).
+    /// The collector from its command line (C1-C3; C4 in DefaultDefinitionTests).
     /// </summary>
     [Collection(CollectorConsoleCollection.Name)]
     public class ProgramTests : IDisposable
@@ -148,21 +148,6 @@ namespace TorvaTra.RALTALIX.Tests.Collector
             Assert.Equal(1, code);
             Assert.Contains("The definition file is invalid.", text);
             Assert.False(File.Exists(zip));
-        }
-
-        [Fact]
-        public void C4_NoDefinition_RunsTheEmbeddedOne()
-        {
-            var zip = Path.Combine(_dir, "o.zip");
-
-            var (code, _) = Run("-out", zip);
-
-            Assert.Equal(0, code);
-            using var archive = ZipFile.OpenRead(zip);
-            using var result = JsonDocument.Parse(archive.GetEntry("raltalix_result.json").Open());
-            Assert.NotEmpty(result.RootElement.GetProperty("results").EnumerateArray());
-            var data = XDocument.Load(archive.GetEntry("raltalix_data.xml").Open()).Root;
-            Assert.False(string.IsNullOrEmpty(data.Element("Collector").Element("PowerShellVersion").Value));
         }
     }
 }
