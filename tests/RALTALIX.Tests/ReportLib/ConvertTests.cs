@@ -37,7 +37,7 @@ namespace TorvaTra.RALTALIX.Tests.ReportLib
         [InlineData("ConvertSecToDay", "1", "172799")]
         [InlineData("ConvertMsToMin", "0", "0")]
         public void Common_(string method, string expected, params string[] args)
-            => Assert.Equal(expected, Call(typeof(Common), method, args));
+            => Assert.Equal(expected, Call(typeof(global::TorvaTra.RALTALIXReportLib.Convert.Common), method, args));
 
         [Theory]
         [InlineData("CheckBoxTreeFormat", "    ■ Name", "2 true Name")]

@@ -8,7 +8,7 @@ using TorvaTra.RALTALIX.FRDesignConfig.Exceptions;
 using TorvaTra.RALTALIX.FRDesignConfig.Extensions;
 using Xunit;
 
-namespace TorvaTra.RALTALIX.Tests.Report
+namespace TorvaTra.RALTALIX.Tests.Office
 {
     public class DesignConfigTests
     {

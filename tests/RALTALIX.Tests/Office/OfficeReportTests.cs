@@ -12,7 +12,7 @@ using TorvaTra.RALTALIX.FRExcelReport;
 using Xunit;
 using W = DocumentFormat.OpenXml.Wordprocessing;
 
-namespace TorvaTra.RALTALIX.Tests.Report
+namespace TorvaTra.RALTALIX.Tests.Office
 {
     public class OfficeReportTests
     {
