@@ -5,7 +5,6 @@ using System.IO.Compression;
 using System.Linq;
 using System.Management.Automation.Language;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Json;
 using System.Xml.Linq;
@@ -18,7 +17,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector
 {
     /// <summary>
     /// The embedded default definition (C4, starting C6-C24): what it names resolves, and a run
-    /// with no -def on this machine, with the stand-ins of stubs/ on PATH and PSModulePath.
+    /// with no -def on this machine, with the stand-ins of stubs/ on PATH and PSModulePath (Tools.StandIns).
     /// </summary>
     [Collection(CollectorConsoleCollection.Name)]
     public class DefaultDefinitionTests : IDisposable
@@ -88,12 +87,6 @@ namespace TorvaTra.RALTALIX.Tests.Collector
             }
         }
 
-        /// <summary>
-        /// The stubs folder of this checkout, found from this source file's place.
-        /// </summary>
-        private static string Stubs([CallerFilePath] string source = null)
-            => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", "..", "..", "stubs"));
-
         [Fact]
         public void C4_NoDefinition_EveryJobLeavesARecord_DataWhereItRunsHere()
         {
@@ -106,39 +99,23 @@ namespace TorvaTra.RALTALIX.Tests.Collector
                 ["RALTALIX_STUB_IPCONFIG"] = "Windows IP Configuration\r\n\r\n   Host Name . . . . . . . . . . . . : SRV01\r\n\r\n"
                     + "Ethernet adapter Ethernet0:\r\n\r\n   Description . . . . . . . . . . . : Example Adapter\r\n   Subnet Mask . . . . . . . . . . . : 255.255.255.0\r\n",
             };
-            var environment = saved.Keys.Concat(new[] { "PATH", "PSModulePath" }).ToDictionary(o => o, Environment.GetEnvironmentVariable);
+            foreach (var (name, text) in saved)
+            {
+                Tools.StandIns.Save(name, text);
+            }
+            // Module lookups are kept for the process; this run must see the stand-in module.
+            PSCommandUtil.InstalledModules.Clear();
             var zip = Path.Combine(_dir, "o.zip");
+            var original = Console.Out;
+            Console.SetOut(TextWriter.Null);
             int code;
             try
             {
-                foreach (var (name, text) in saved)
-                {
-                    var file = Path.Combine(_dir, name);
-                    File.WriteAllText(file, text);
-                    Environment.SetEnvironmentVariable(name, file);
-                }
-                Environment.SetEnvironmentVariable("PATH", Path.Combine(Stubs(), "bin") + Path.PathSeparator + environment["PATH"]);
-                Environment.SetEnvironmentVariable("PSModulePath", Path.Combine(Stubs(), "Modules"));
-                // Module lookups are kept for the process; this run must see the stand-in module.
-                PSCommandUtil.InstalledModules.Clear();
-                var original = Console.Out;
-                Console.SetOut(TextWriter.Null);
-                try
-                {
-                    code = Program.Main(new[] { "-out", zip, "-timeout", "120" });
-                }
-                finally
-                {
-                    Console.SetOut(original);
-                }
+                code = Program.Main(new[] { "-out", zip, "-timeout", "120" });
             }
             finally
             {
-                foreach (var (name, value) in environment)
-                {
-                    Environment.SetEnvironmentVariable(name, value);
-                }
-                PSCommandUtil.InstalledModules.Clear();
+                Console.SetOut(original);
             }
 
             Assert.Equal(0, code);
