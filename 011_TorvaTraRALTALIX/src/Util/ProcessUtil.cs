@@ -71,6 +71,7 @@ namespace TorvaTra.RALTALIX.Util
 
             using (Process proc = new Process())
             {
+                var started = false;
                 try
                 {
                     proc.StartInfo.FileName = targetPath;
@@ -104,7 +105,7 @@ namespace TorvaTra.RALTALIX.Util
 
                     // Asynchronous reads must begin after Start and before waiting, or a full
                     // output pipe could block the child process.
-                    proc.Start();
+                    started = proc.Start();
 
                     proc.BeginOutputReadLine();
                     proc.BeginErrorReadLine();
@@ -157,8 +158,8 @@ namespace TorvaTra.RALTALIX.Util
                 finally
                 {
                     // Runs on every path, so a process that timed out is killed rather than left
-                    // running.
-                    if (!proc.HasExited)
+                    // running; a process that never started has nothing to kill.
+                    if (started && !proc.HasExited)
                     {
                         proc.Kill();
                     }

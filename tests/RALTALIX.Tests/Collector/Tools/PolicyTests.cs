@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Xml.Linq;
 using TorvaTra.RALTALIX.Policy;
+using TorvaTra.RALTALIX.Util;
 using Xunit;
 
 namespace TorvaTra.RALTALIX.Tests.Collector.Tools
@@ -25,6 +26,17 @@ namespace TorvaTra.RALTALIX.Tests.Collector.Tools
             Assert.Equal("既定のドメイン ポリシー", XDocument.Parse(report).Root.Element("ComputerResults").Element("GPO").Element("Name").Value);
 
             Assert.Throws<ArgumentException>(() => GPResult.GetResult("abc"));
+        }
+
+        /// <summary>
+        /// A Windows program that is not there ends in the process error that names it, not in an
+        /// error of the clean-up.
+        /// </summary>
+        [Fact]
+        public void MissingProgramGivesProcessError()
+        {
+            var ex = Assert.Throws<ExternalProgramException>(() => ProcessUtil.Execute("raltalix-missing-tool.exe", string.Empty, 1000));
+            Assert.Contains("raltalix-missing-tool.exe", ex.Message);
         }
 
         /// <summary>
