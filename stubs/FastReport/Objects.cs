@@ -167,15 +167,6 @@ namespace FastReport
         public HorzAlign HorzAlign { get; set; }
         public VertAlign VertAlign { get; set; }
         public Padding Padding { get; set; }
-
-        public override void ApplyStyle(Style style)
-        {
-            base.ApplyStyle(style);
-            if (style.Font != null)
-            {
-                Font = style.Font;
-            }
-        }
     }
 
     public enum HorzAlign
@@ -222,11 +213,10 @@ namespace FastReport
     {
         public string Name { get; set; }
         public Border Border { get; set; } = new Border();
-        public Font Font { get; set; }
 
         public Style Clone()
         {
-            return new Style { Name = Name, Border = Border.Clone(), Font = Font };
+            return new Style { Name = Name, Border = Border.Clone() };
         }
     }
 
