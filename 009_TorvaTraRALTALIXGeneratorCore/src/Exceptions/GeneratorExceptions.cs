@@ -49,10 +49,6 @@ namespace TorvaTra.RALTALIX.Generator.Core.Exceptions
     /// </summary>
     public class GeneratorDecompressException : Exception
     {
-        public GeneratorDecompressException(string message) : base(message)
-        {
-        }
-
         public GeneratorDecompressException(string message, Exception inner) : base(message, inner)
         {
         }
@@ -97,10 +93,6 @@ namespace TorvaTra.RALTALIX.Generator.Core.Exceptions
     /// </summary>
     public class CompareException : Exception
     {
-        public CompareException(string message) : base(message)
-        {
-        }
-
         public CompareException(string message, Exception inner) : base(message, inner)
         {
         }
@@ -139,9 +131,6 @@ namespace TorvaTra.RALTALIX.Generator.Core.Exceptions
     /// </summary>
     public class GeneratorDesignerException : Exception
     {
-        public GeneratorDesignerException(string message) : base(message)
-        {
-        }
     }
 
     /// <summary>
@@ -149,8 +138,5 @@ namespace TorvaTra.RALTALIX.Generator.Core.Exceptions
     /// </summary>
     public class GeneratorTimeoutException : Exception
     {
-        public GeneratorTimeoutException(string message) : base(message)
-        {
-        }
     }
 }
