@@ -35,7 +35,7 @@ namespace TorvaTra.RALTALIX.FRDesignConfig
         public bool? PrintOptimized { get; set; }
 
         /// <summary>
-        /// Name of the DOCX row height type, such as "Exactly" or "AtLeast".
+        /// Name of the DOCX row height type, such as "Exact" or "AtLeast".
         /// </summary>
         [DataMember(Name = "RowHeightType")]
         public string RowHeightTypeStr { get; set; }
