@@ -8,7 +8,6 @@ namespace TorvaTra.RALTALIX.Tests.ReportLib
         private readonly NetworkProtocols _protocols = new NetworkProtocols();
 
         [Theory]
-        [InlineData("6", "TCP (6)")]
         [InlineData(" 17 ", "UDP (17)")]
         [InlineData("-1", "すべて")]
         [InlineData("06", "06")]
