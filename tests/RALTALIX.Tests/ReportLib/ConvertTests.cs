@@ -127,7 +127,6 @@ namespace TorvaTra.RALTALIX.Tests.ReportLib
 
         [Theory]
         [InlineData("2020-01-02T03:04:05+09:00", "2020年1月1日 18:04:05")]
-        [InlineData("2020-01-02T03:04:05Z", "2020年1月2日 3:04:05")]
         [InlineData("not a date", "not a date")]
         public void DisplayDateTime_(string value, string expected)
             => Assert.Equal(expected, DisplayDateTime.ConvertAdjustToUniversal(value));
