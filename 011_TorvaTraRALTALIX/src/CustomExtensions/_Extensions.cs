@@ -181,7 +181,16 @@ namespace TorvaTra.RALTALIX.CustomExtensions
 		/// <returns>true:属性が検出 false:属性なし</returns>
 		public override bool MoveToFirstAttribute()
 		{
-			return reader.MoveToFirstAttribute();
+			if (!reader.MoveToFirstAttribute())
+			{
+				return false;
+			}
+			if (SkipNamespaceDeclarations())
+			{
+				return true;
+			}
+			reader.MoveToElement();
+			return false;
 		}
 		/// <summary>
 		/// 次の属性に移動
@@ -189,7 +198,23 @@ namespace TorvaTra.RALTALIX.CustomExtensions
 		/// <returns>true:次の属性に移動 それ以降属性がない false:属性がない</returns>
 		public override bool MoveToNextAttribute()
 		{
-			return reader.MoveToNextAttribute();
+			return reader.MoveToNextAttribute() && SkipNamespaceDeclarations();
+		}
+		/// <summary>
+		/// 名前空間を無視する場合、名前空間宣言(xmlns)の属性を読み飛ばす
+		/// (宣言を残すと、名前空間なしの要素に対して不正な宣言となる)
+		/// </summary>
+		/// <returns>true:宣言以外の属性にいる false:以降の属性がない</returns>
+		private bool SkipNamespaceDeclarations()
+		{
+			while (IgnoreNamespace && reader.NamespaceURI == "http://www.w3.org/2000/xmlns/")
+			{
+				if (!reader.MoveToNextAttribute())
+				{
+					return false;
+				}
+			}
+			return true;
 		}
 		/// <summary>
 		/// リーダーの位置を属性があるノードに戻す
