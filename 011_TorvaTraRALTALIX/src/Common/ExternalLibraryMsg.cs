@@ -26,8 +26,8 @@ namespace TorvaTra.RALTALIX.Common
             string value = null;
 
             // Matches '@file,-id'; for example "@lib.dll,-101" gives the file lib.dll and id 101.
-            // Any other line, or an empty lookup result, is returned unchanged.
-            Match match = Regex.Match(line, @"^\@(.+),-(\d+)$");
+            // Any other line (null too), or an empty lookup result, is returned unchanged.
+            Match match = Regex.Match(line ?? string.Empty, @"^\@(.+),-(\d+)$");
             string fileName = null;
             if (match.Success)
             {

@@ -1,3 +1,4 @@
+using TorvaTra.RALTALIX.Common;
 using TorvaTra.RALTALIX.SystemInfo;
 using Xunit;
 
@@ -24,5 +25,9 @@ namespace TorvaTra.RALTALIX.Tests.Collector.SystemInfo
         [InlineData(null, null)]
         public void WindowsUpdateActiveHours_ShowHourAsTime(string value, string expected)
             => Assert.Equal(expected, WindowsUpdate.ConvertTimeFormatFromHourFunc(value));
+
+        [Fact]
+        public void ServiceWithoutDescription_ResourceLookupGivesNullBack()
+            => Assert.Null(ExternalLibraryMsg.ExtractMsgFromDLL(null));
     }
 }
