@@ -1,25 +1,20 @@
-using System;
-using System.Linq;
+using TorvaTra.RALTALIX.RegistryAccess;
 
 namespace TorvaTra.RALTALIX.Firewall
 {
     /// <summary>
-    /// One proposal of an IPsec auth set, read from its registry text such as
-    /// "v2.10|Method=MachineKerb|".
+    /// One proposal (suite) of an IPsec auth set, read from its suite subkey such as
+    /// "...\Phase1AuthenticationSets\{set ID}\0000".
     /// </summary>
     public class AuthSetProposal
     {
-        private const string FieldMethod = "Method=";
-
         /// <summary>Authentication method, e.g. MachineKerb, UserCert or Anonymous.</summary>
         public string Method { get; set; }
 
-        /// <summary>A null text gives a proposal whose Method is null.</summary>
-        public AuthSetProposal(string value)
+        /// <summary>A null subkey gives a proposal whose Method is null.</summary>
+        public AuthSetProposal(string suiteSubKey)
         {
-            Method = value?.Split('|')
-                .FirstOrDefault(o => o.StartsWith(FieldMethod, StringComparison.OrdinalIgnoreCase))
-                ?.Substring(FieldMethod.Length);
+            Method = suiteSubKey == null ? null : RegFirewall.GetAuthSetSuiteMethod(suiteSubKey);
         }
     }
 }

@@ -6,8 +6,8 @@ namespace TorvaTra.RALTALIX.RegistryAccess
 {
     /// <summary>
     /// IPsec authentication sets in the local firewall store and in the group policy store. A set
-    /// is a key named by its ID whose numbered values hold one proposal each
-    /// ("v2.10|Method=MachineKerb|...").
+    /// is a key named by its ID whose subkeys "0000", "0001", ... hold one suite (proposal) each,
+    /// in preference order, with its method in the REG_SZ value "Method".
     /// </summary>
     public static class RegFirewall
     {
@@ -42,20 +42,35 @@ namespace TorvaTra.RALTALIX.RegistryAccess
         }
 
         /// <summary>
-        /// The proposals of a set in their numbered order, or null when the set is absent.
+        /// The suite subkeys of a set (paths under HKLM) in their index order, or null when the set
+        /// is absent.
         /// </summary>
         private static string[] GetAuthSetProposals(string store, string authSets, string authSetId)
         {
             if (string.IsNullOrEmpty(authSetId)) { return null; }
+            string path = store + @"\" + authSets + @"\" + authSetId;
             using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
-            using (RegistryKey key = baseKey.OpenSubKey(store + @"\" + authSets + @"\" + authSetId))
+            using (RegistryKey key = baseKey.OpenSubKey(path))
             {
                 if (key == null) { return null; }
-                return key.GetValueNames()
-                    .Where(o => o.Length > 0 && o.All(Uri.IsHexDigit))
-                    .OrderBy(o => o, StringComparer.OrdinalIgnoreCase)
-                    .Select(o => key.GetValue(o)?.ToString())
+                return key.GetSubKeyNames()
+                    .Where(o => o.Length > 0 && o.All(c => c >= '0' && c <= '9'))
+                    .OrderBy(o => o, StringComparer.Ordinal)
+                    .Select(o => path + @"\" + o)
                     .ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The method of a suite (e.g. MachineKerb, Anonymous), from the "Method" value of its
+        /// subkey. Null when absent.
+        /// </summary>
+        public static string GetAuthSetSuiteMethod(string suiteSubKey)
+        {
+            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
+            using (RegistryKey key = baseKey.OpenSubKey(suiteSubKey))
+            {
+                return key?.GetValue("Method")?.ToString();
             }
         }
     }
