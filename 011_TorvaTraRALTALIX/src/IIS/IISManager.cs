@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Xml.Linq;
 using TorvaTra.RALTALIX.CustomExtensions;
 using TorvaTra.RALTALIX.RegistryAccess;
@@ -70,11 +69,14 @@ namespace TorvaTra.RALTALIX.IIS
                     SetApplicationPoolDefaults(iIsSchema, applicationHostConfig);
                     SetSiteDefault(iIsSchema, applicationHostConfig);
 
-                    // The runtime folder's Config subfolder holds the machine-level root
-                    // web.config. If the runtime folder is empty, this path stays null.
-                    var asNetRootDir = RuntimeEnvironment.GetRuntimeDirectory();
-                    if (!string.IsNullOrEmpty(asNetRootDir))
+                    // The .NET Framework 4 folder's Config subfolder holds the machine-level root
+                    // web.config (Framework64 for a 64-bit process, Framework for a 32-bit one),
+                    // whatever runtime the collector runs on. Without a Windows folder, this path
+                    // stays null.
+                    var windowsDir = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
+                    if (!string.IsNullOrEmpty(windowsDir))
                     {
+                        var asNetRootDir = Path.Combine(windowsDir, "Microsoft.NET", Environment.Is64BitProcess ? "Framework64" : "Framework", "v4.0.30319");
                         _aspNetRootWebConfDir = Path.Combine(asNetRootDir, "Config");
                     }
 
