@@ -31,8 +31,11 @@ namespace TorvaTra.RALTALIX.Generator.Core.Options
             try
             {
                 // Opened from a copy in memory: the book opens editable only, and the option file
-                // itself is left untouched and may stay open elsewhere.
-                book = new ExcelReportBook(new MemoryStream(File.ReadAllBytes(config.Path)), true);
+                // itself is left untouched and may stay open elsewhere. The copy must be able to
+                // grow, as closing the book may rewrite the package larger than the file.
+                var copy = new MemoryStream();
+                copy.Write(File.ReadAllBytes(config.Path));
+                book = new ExcelReportBook(copy, true);
             }
             catch (Exception ex)
             {

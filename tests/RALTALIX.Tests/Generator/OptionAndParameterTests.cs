@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -37,6 +38,33 @@ namespace TorvaTra.RALTALIX.Tests.Generator
                 wb.Workbook.Append(new Sheets(new Sheet() { Id = wb.GetIdOfPart(ws), SheetId = 1, Name = "Option" }), names);
                 doc.PackageProperties.Title = "Option title";
             }
+            // Written again at the smallest size, with bits 1 and 2 of each entry's flags (the
+            // deflate option) left clear as other writers leave them: closing the book then
+            // rewrites the entries it read at the normal compression, larger than the file.
+            var copy = new MemoryStream();
+            using (var source = new ZipArchive(new MemoryStream(File.ReadAllBytes(path))))
+            using (var target = new ZipArchive(copy, ZipArchiveMode.Create, true))
+            {
+                foreach (var entry in source.Entries)
+                {
+                    using (var from = entry.Open())
+                    using (var to = target.CreateEntry(entry.FullName, CompressionLevel.SmallestSize).Open())
+                    {
+                        from.CopyTo(to);
+                    }
+                }
+            }
+            // The flags stand 6 bytes into a local header (PK\3\4), 8 into a central one (PK\1\2).
+            var bytes = copy.ToArray();
+            for (var i = 0; i + 8 < bytes.Length; i++)
+            {
+                var signature = BitConverter.ToUInt32(bytes, i);
+                if (signature == 0x04034b50 || signature == 0x02014b50)
+                {
+                    bytes[i + (signature == 0x04034b50 ? 6 : 8)] &= 0xF9;
+                }
+            }
+            File.WriteAllBytes(path, bytes);
             return path;
         }
 
