@@ -1,6 +1,7 @@
 // Stand-in for the FastReport report engine (its XLSX export): written from the calls in parts
 // 006 and 007, not the engine's code. Writes one worksheet for each prepared page through
-// DocumentFormat.OpenXml.
+// DocumentFormat.OpenXml, laid out as Excel writes one: a sheet view per sheet, text as shared
+// strings.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,6 +41,8 @@ namespace FastReport.Export.OoXML
                 workbookPart.Workbook = new Workbook();
                 var sheets = workbookPart.Workbook.AppendChild(new Sheets());
                 var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                var stringTable = new SharedStringTable();
+                var stringIndexes = new Dictionary<string, int>(StringComparer.Ordinal);
                 uint sheetId = 1;
                 foreach (var page in report.PreparedPages)
                 {
@@ -49,11 +52,18 @@ namespace FastReport.Export.OoXML
                         var row = new Row { RowIndex = (uint)(r + 1) };
                         for (int c = 0; c < page.Rows[r].Length; c++)
                         {
+                            string text = page.Rows[r][c] ?? string.Empty;
+                            if (!stringIndexes.TryGetValue(text, out int index))
+                            {
+                                index = stringIndexes.Count;
+                                stringIndexes.Add(text, index);
+                                stringTable.Append(new SharedStringItem(new Text(text) { Space = SpaceProcessingModeValues.Preserve }));
+                            }
                             row.Append(new Cell
                             {
                                 CellReference = ColumnLetters(c) + (r + 1),
-                                DataType = CellValues.InlineString,
-                                InlineString = new InlineString(new Text(page.Rows[r][c]) { Space = SpaceProcessingModeValues.Preserve })
+                                DataType = CellValues.SharedString,
+                                CellValue = new CellValue(index.ToString(System.Globalization.CultureInfo.InvariantCulture))
                             });
                         }
                         sheetData.Append(row);
@@ -65,6 +75,7 @@ namespace FastReport.Export.OoXML
                     {
                         worksheet.Append(new SheetProperties(new PageSetupProperties { FitToPage = true }));
                     }
+                    worksheet.Append(new SheetViews(new SheetView { WorkbookViewId = 0U }));
                     worksheet.Append(sheetData);
                     if (fit)
                     {
@@ -80,6 +91,7 @@ namespace FastReport.Export.OoXML
                     });
                     sheetId++;
                 }
+                workbookPart.AddNewPart<SharedStringTablePart>().SharedStringTable = stringTable;
                 workbookPart.Workbook.Save();
             }
         }

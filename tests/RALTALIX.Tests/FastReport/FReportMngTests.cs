@@ -21,7 +21,9 @@ namespace TorvaTra.RALTALIX.Tests.FastReport
         private const string DesignJson = @"{
   ""DefaultOpenXmlSettings"": { ""Title"": ""Server report"", ""Creator"": ""tester"",
     ""CustomProperties"": [ { ""Name"": ""Department"", ""FormatId"": ""{D5CDD505-2E9C-101B-9397-08002B2CF9AE}"", ""ValuePropertyName"": ""VTLPWSTR"", ""Value"": ""IT"" } ] },
-  ""OpenXmlSettingsForXlsx"": { ""ConvertSheetNames"": { ""Win32_OperatingSystem"": ""OS"" } },
+  ""OpenXmlSettingsForXlsx"": { ""ConvertSheetNames"": { ""Win32_OperatingSystem"": ""OS"" }, ""ShowGridLines"": false,
+    ""DefinedNames"": [ { ""Name"": ""OSCaption"", ""Text"": ""OS!$A$2"" } ],
+    ""CustomProperties"": [ { ""Name"": ""System"", ""FormatId"": ""{D5CDD505-2E9C-101B-9397-08002B2CF9AE}"", ""ValuePropertyName"": ""VTLPWSTR"", ""LinkTarget"": ""OSCaption"" } ] },
   ""OpenXmlSettingsForDocx"": { ""PrintSizeWidth"": 16838, ""PrintSizeHeight"": 11906 }
 }";
 
@@ -54,9 +56,9 @@ namespace TorvaTra.RALTALIX.Tests.FastReport
             return args.OutFile;
         }
 
-        private static string Department(OpenXmlPackage doc) =>
+        private static string Property(OpenXmlPackage doc, string name) =>
             ((CustomFilePropertiesPart)doc.GetPartsOfType<CustomFilePropertiesPart>().Single())
-                .Properties.Elements<CustomDocumentProperty>().Single(p => p.Name == "Department").InnerText;
+                .Properties.Elements<CustomDocumentProperty>().Single(p => p.Name == name).InnerText;
 
         [Fact]
         public async Task PrintsTheDataIntoXlsxAndDocxWithTheDesignsOfficeSettings()
@@ -66,16 +68,17 @@ namespace TorvaTra.RALTALIX.Tests.FastReport
             using (var xlsx = SpreadsheetDocument.Open(await Print(dir, FRExportType.XLSX), false))
             {
                 Assert.Equal(("Server report", "tester"), (xlsx.PackageProperties.Title, xlsx.PackageProperties.Creator));
-                Assert.Equal("IT", Department(xlsx));
+                Assert.Equal("IT", Property(xlsx, "Department"));
                 Assert.Equal("OS", Assert.Single(xlsx.WorkbookPart.Workbook.Sheets.Elements<Spreadsheet.Sheet>()).Name.Value);
-                Assert.Contains("Windows Server 2022", xlsx.WorkbookPart.WorksheetParts.Single().Worksheet.InnerText);
+                Assert.Equal("Windows Server 2022", Property(xlsx, "System"));
+                Assert.False(xlsx.WorkbookPart.WorksheetParts.Single().Worksheet.SheetViews.Elements<Spreadsheet.SheetView>().Single().ShowGridLines.Value);
             }
 
             using (var docx = WordprocessingDocument.Open(await Print(dir, FRExportType.DOCX), false))
             {
                 var body = docx.MainDocumentPart.Document.Body;
                 Assert.Equal("Server report", docx.PackageProperties.Title);
-                Assert.Equal("IT", Department(docx));
+                Assert.Equal("IT", Property(docx, "Department"));
                 Assert.Equal(16838u, body.Descendants<Word.PageSize>().Single().Width.Value);
                 Assert.Contains("Windows Server 2022", body.InnerText);
             }
