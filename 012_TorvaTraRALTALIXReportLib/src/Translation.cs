@@ -73,9 +73,12 @@ namespace TorvaTra.RALTALIXReportLib
             InitMethodDictionary(_mapData.Data);
         }
 
+        /// <summary>
+        /// Writes the three tables to the default file names, as the constructor reads them.
+        /// </summary>
         public void OutputTranslationData()
         {
-            OutputTranslationData(null, null, null);
+            OutputTranslationData(LabelTranslationsFileName, ValueTranslationsFileName, ValueTranslationMapsFileName);
         }
 
         /// <summary>

@@ -6,6 +6,17 @@ using Xunit;
 
 namespace TorvaTra.RALTALIX.Tests.ReportLib
 {
+    /// <summary>
+    /// The default table files are named relative to the current directory, which is
+    /// process-wide, so the tests that change it run alone.
+    /// </summary>
+    [CollectionDefinition(Name, DisableParallelization = true)]
+    public class CurrentDirectoryCollection
+    {
+        public const string Name = "Current directory";
+    }
+
+    [Collection(CurrentDirectoryCollection.Name)]
     public class TranslationTests : IDisposable
     {
         private readonly string _dir = Directory.CreateTempSubdirectory("raltalix-translation-").FullName;
@@ -76,25 +87,32 @@ namespace TorvaTra.RALTALIX.Tests.ReportLib
         [Fact]
         public void ExportedTablesImportAgain()
         {
-            string label = Path.Combine(_dir, "out_label.json");
-            string value = Path.Combine(_dir, "out_value.json");
-            string map = Path.Combine(_dir, "out_map.json");
-            using (Translation translation = Load())
+            // Written without names, to the default file names in the current directory.
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Directory.CreateDirectory(Path.Combine(_dir, "out")).FullName;
+            try
             {
-                translation.OutputTranslationData(label, value, map);
-            }
+                using (Translation translation = Load())
+                {
+                    translation.OutputTranslationData();
+                }
 
-            using (var reread = new JsonDataFileOperator<ValueTranslationEntity>())
-            {
-                reread.Import(value);
-                Assert.Equal(5, reread.Data.Count);
-                Assert.Null(reread.Data[2].Source);
-                Assert.Equal(1, reread.Data[3].IsDefault);
+                using (var reread = new JsonDataFileOperator<ValueTranslationEntity>())
+                {
+                    reread.Import(Translation.ValueTranslationsFileName);
+                    Assert.Equal(5, reread.Data.Count);
+                    Assert.Null(reread.Data[2].Source);
+                    Assert.Equal(1, reread.Data[3].IsDefault);
+                }
+                using (Translation translation = new Translation(null, null, null))
+                {
+                    Assert.Equal("Item 2 name", translation.GetDisplayLabel("Root/Item(2)/Name"));
+                    Assert.Equal("on air", translation.GetDisplayValue("Root/Item/Flag", "1"));
+                }
             }
-            using (Translation translation = new Translation(label, value, map))
+            finally
             {
-                Assert.Equal("Item 2 name", translation.GetDisplayLabel("Root/Item(2)/Name"));
-                Assert.Equal("on air", translation.GetDisplayValue("Root/Item/Flag", "1"));
+                Environment.CurrentDirectory = current;
             }
 
             var empty = new JsonDataFileOperator<LabelTranslationEntity>();
