@@ -111,7 +111,7 @@ namespace TorvaTra.RALTALIX.Tests.Generator
             }
             using (var book = SpreadsheetDocument.Open(param.OutFile, false))
             {
-                Assert.Contains("srv1", book.WorkbookPart.WorksheetParts.SelectMany(o => o.Worksheet.Descendants<Text>()).Select(o => o.Text));
+                Assert.Contains("srv1", book.WorkbookPart.SharedStringTablePart.SharedStringTable.Descendants<Text>().Select(o => o.Text));
             }
             Directory.Delete(dir, true);
         }
