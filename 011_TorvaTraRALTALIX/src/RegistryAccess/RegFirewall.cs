@@ -42,35 +42,27 @@ namespace TorvaTra.RALTALIX.RegistryAccess
         }
 
         /// <summary>
-        /// The suite subkeys of a set (paths under HKLM) in their index order, or null when the set
-        /// is absent.
+        /// The methods of a set's suites (e.g. MachineKerb, Anonymous), from the "Method" value of
+        /// each suite subkey in their index order, or null when the set is absent.
         /// </summary>
         private static string[] GetAuthSetProposals(string store, string authSets, string authSetId)
         {
             if (string.IsNullOrEmpty(authSetId)) { return null; }
-            string path = store + @"\" + authSets + @"\" + authSetId;
             using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
-            using (RegistryKey key = baseKey.OpenSubKey(path))
+            using (RegistryKey key = baseKey.OpenSubKey(store + @"\" + authSets + @"\" + authSetId))
             {
                 if (key == null) { return null; }
                 return key.GetSubKeyNames()
                     .Where(o => o.Length > 0 && o.All(c => c >= '0' && c <= '9'))
                     .OrderBy(o => o, StringComparer.Ordinal)
-                    .Select(o => path + @"\" + o)
+                    .Select(o =>
+                    {
+                        using (RegistryKey suite = key.OpenSubKey(o))
+                        {
+                            return suite?.GetValue("Method")?.ToString();
+                        }
+                    })
                     .ToArray();
-            }
-        }
-
-        /// <summary>
-        /// The method of a suite (e.g. MachineKerb, Anonymous), from the "Method" value of its
-        /// subkey. Null when absent.
-        /// </summary>
-        public static string GetAuthSetSuiteMethod(string suiteSubKey)
-        {
-            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
-            using (RegistryKey key = baseKey.OpenSubKey(suiteSubKey))
-            {
-                return key?.GetValue("Method")?.ToString();
             }
         }
     }
