@@ -22,7 +22,7 @@ namespace TorvaTra.RALTALIX.CollectVMwareModel
         {
             get
             {
-                if (this.TryGetValue<long>(out var val))
+                if (this._value != null && this.TryGetValue<long>(out var val))
                     return val;
 
                 return null;
