@@ -4,6 +4,7 @@ using System.IO;
 using System.Globalization;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
+using System.Xml;
 using System.Xml.Serialization;
 using System.Text.Json;
 using TorvaTra.RALTALIX.FRDesignCore.Exceptions;
@@ -28,7 +29,11 @@ namespace TorvaTra.RALTALIX.FRDesignCore
                 // Rewinds to the start so the reader sees the whole document that was just
                 // written.
                 stream.Seek(0, SeekOrigin.Begin);
-                return (T1)new DataContractSerializer(typeof(T1)).ReadObject(stream);                
+                using (XmlReader xmlReader = XmlReader.Create(stream))
+                {
+                    xmlReader.MoveToContent();
+                    return (T1)new DataContractSerializer(typeof(T1), xmlReader.LocalName, xmlReader.NamespaceURI).ReadObject(xmlReader);
+                }
             }
         }
 
