@@ -124,9 +124,9 @@ namespace TorvaTra.RALTALIX.FRDesignCore
             List<string> res = new List<string>();
             foreach (string fdir in dirs)
             {
-                // EnumerateDirectories already returns full paths, so the Combine resolves to fdir
-                // whenever dir is rooted.
-                List<string> rfiles = FindFiles(Path.Combine(dir, fdir), filePtn);
+                // EnumerateDirectories already returns paths that include dir, so fdir is used
+                // as it is.
+                List<string> rfiles = FindFiles(fdir, filePtn);
                 if (rfiles != null && rfiles.Any())
                 {
                     res.AddRange(rfiles);
