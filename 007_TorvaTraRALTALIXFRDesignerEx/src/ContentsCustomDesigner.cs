@@ -222,9 +222,9 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
                 string indentStr = m.Groups["indent"].Value;
                 indentStr = indentStr.Replace("　", "  ");
                 indent += indentStr.Length * MinIndent;
-                // TrimStart removes whitespace only, so a leading '$' that counted toward the
-                // indent stays in the text.
-                text = text.TrimStart();
+                // The whole leading run that counted toward the indent, '$' included, is removed
+                // from the text.
+                text = text.Substring(m.Length);
             }
 
             float newTop = (band as ReportComponentBase).CalcHeight() + topSpace;
