@@ -350,9 +350,8 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
             string[] parts = text.Split(new string[] { separator }, StringSplitOptions.None);
             int maximum = parts.Length;
             int current = 0;
-            // If max is zero or negative, no parts stay in the original object and the later loop
-            // never advances, so it does not end.
-            if (max >= maximum)
+            // If max is zero or negative, nothing is changed.
+            if (max < 1 || max >= maximum)
             {
                 return false;
             }
@@ -445,8 +444,8 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
             {
                 return null;
             }
-            // The cast throws if the band holds any child that is not a text object.
-            return allObjects.Cast<TextObjectBase>().OrderBy(o => o.Left).FirstOrDefault();
+            // Children that are not text objects are skipped.
+            return allObjects.OfType<TextObjectBase>().OrderBy(o => o.Left).FirstOrDefault();
         }
         /// <summary>
         /// Remove the one-byte space at the beginning and end of all the TextObjects in the specified Band.
