@@ -76,10 +76,11 @@ namespace FastReport.Table
     }
 
     /// <summary>
-    /// A text cell that spans one or more columns.
+    /// A text cell that spans one or more columns and rows.
     /// </summary>
     public class TableCell : TextObject
     {
         public int ColSpan { get; set; } = 1;
+        public int RowSpan { get; set; } = 1;
     }
 }

@@ -211,8 +211,8 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
             if (rows == null || !rows.Any())
                 return null;
             //获取表格样式
-            Style headerStyle = TableHeaderStyle.Clone();
-            Style valueStyle = TableValueStyle.Clone();
+            Style headerStyle = TableHeaderStyle?.Clone();
+            Style valueStyle = TableValueStyle?.Clone();
             bool visibleInnerLine = true;//是否可见内部单元格线(第一行和第一列的线要特殊处理)
             float separator = 0F;//本级表格与上级表格距离
             SetTableStyle(tableClass, ref headerStyle, ref valueStyle, ref visibleInnerLine, ref separator);
@@ -260,6 +260,10 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
                     if (MaxCellValueLength > 0 && !string.IsNullOrEmpty(txtValue) && txtValue.Length > MaxCellValueLength)
                         txtValue = txtValue.Substring(0, MaxCellValueLength);
                     tabCell.Text = txtValue;
+                    if (cell.ColSpan > 1)
+                        tabCell.ColSpan = cell.ColSpan;
+                    if (cell.RowSpan > 1)
+                        tabCell.RowSpan = cell.RowSpan;
                     headerList.Add(tabCell);
                 }
                 if (headerList != null && headerList.Any())
