@@ -23,7 +23,7 @@ namespace TorvaTra.RALTALIX.Tests.Office
         /// A workbook of two sheets whose A1 cells hold "Acme"; with a hyperlink, Sheet1's A1 links
         /// to the given target, written into the .rels as it is (malformed or not).
         /// </summary>
-        private static MemoryStream MakeXlsx(string hyperlinkTarget = null)
+        private static MemoryStream MakeXlsx(string hyperlinkTarget = null, bool sheetViews = true)
         {
             var ms = new MemoryStream();
             using (var doc = SpreadsheetDocument.Create(ms, SpreadsheetDocumentType.Workbook))
@@ -36,8 +36,11 @@ namespace TorvaTra.RALTALIX.Tests.Office
                 {
                     var ws = wb.AddNewPart<WorksheetPart>();
                     ws.Worksheet = new Worksheet(
-                        new SheetViews(new SheetView { WorkbookViewId = 0U }),
                         new SheetData(new Row(new Cell { CellReference = "A1", DataType = CellValues.String, CellValue = new CellValue("Acme") }) { RowIndex = 1U }));
+                    if (sheetViews)
+                    {
+                        ws.Worksheet.PrependChild(new SheetViews(new SheetView { WorkbookViewId = 0U }));
+                    }
                     if (i == 1 && hyperlinkTarget != null)
                     {
                         ws.AddHyperlinkRelationship(new Uri(LinkPlaceholder), true, "rIdLink");
@@ -134,6 +137,17 @@ namespace TorvaTra.RALTALIX.Tests.Office
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ExcelReportBook_SheetsWithoutViews_StillTakeTheConfig()
+        {
+            using (var book = new ExcelReportBook(MakeXlsx(sheetViews: false), true))
+            {
+                book.SetReportConfig(new ExcelReportConfig { Title = "Server report", ShowGridLines = false });
+
+                Assert.Equal("Server report", book.GetInfo<OfficeReportConfig>().Title);
             }
         }
 
