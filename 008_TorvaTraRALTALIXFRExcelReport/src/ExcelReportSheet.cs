@@ -57,7 +57,7 @@ namespace TorvaTra.RALTALIX.FRExcelReport
             }
             // Every sheet view gets the same setting, so a sheet with several views cannot keep
             // gridlines on in only one.
-            foreach (OpenXmlElement sheetView in this._wsPart.Worksheet.SheetViews)
+            foreach (OpenXmlElement sheetView in this._wsPart.Worksheet.SheetViews ?? Enumerable.Empty<OpenXmlElement>())
             {
                 ((SheetView)sheetView).ShowGridLines = visible;
             }
@@ -236,7 +236,7 @@ namespace TorvaTra.RALTALIX.FRExcelReport
 
             // Text that does not parse as a double, including an empty or missing value, is
             // returned unchanged.
-            if(double.TryParse(cellValueString, out double doubleValue) == false)
+            if(double.TryParse(cellValueString, NumberStyles.Float, CultureInfo.InvariantCulture, out double doubleValue) == false)
             {
                 return cellValueString;
             }
