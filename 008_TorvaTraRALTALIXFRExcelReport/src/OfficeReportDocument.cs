@@ -359,7 +359,7 @@ namespace TorvaTra.RALTALIX.FRExcelReport
 
             // The part content is rewritten from the copied properties rather than through
             // part.Properties.
-            using (var stream = part.GetStream(System.IO.FileMode.Open, System.IO.FileAccess.Write))
+            using (var stream = part.GetStream(System.IO.FileMode.Create, System.IO.FileAccess.Write))
             {
                 using (XmlWriter writer = XmlWriter.Create(stream, settings))
                 {
