@@ -43,9 +43,13 @@ namespace TorvaTra.RALTALIX.FRExcelReport
                     var hyperlinks = part.Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Hyperlinks>().FirstOrDefault();
                     if(hyperlinks is null)
                     {
-                        // Leaves the whole method, so errors for later sheets are not processed
-                        // once one sheet has no hyperlinks node.
-                        return;
+                        // No hyperlinks node on this sheet, so only the relationship references
+                        // are deleted before moving on to the next sheet.
+                        foreach (string id in relationshipIds)
+                        {
+                            part.DeleteReferenceRelationship(id);
+                        }
+                        continue;
                     }
 
                     var hyperlinkElements = hyperlinks.Cast<DocumentFormat.OpenXml.Spreadsheet.Hyperlink>();
