@@ -46,13 +46,19 @@ namespace TorvaTra.RALTALIX.FRExcelReport
             foreach(var kv in _errors)
             {
                 var type = kv.Key;
+                var part = _package.GetAllParts().FirstOrDefault(p => string.Equals(p.Uri.ToString(), type?.ToString(), StringComparison.OrdinalIgnoreCase));
+                if (part == null)
+                {
+                    continue;
+                }
+                var partHyperlinks = part == mainPart ? lstHyperlink : part.RootElement?.Descendants<Hyperlink>() ?? Enumerable.Empty<Hyperlink>();
                 foreach(var id in kv.Value)
                 {
                     // The relationship is deleted before the hyperlink is looked up. Ids are
                     // compared case-insensitively, and only the first matching hyperlink is
                     // removed.
-                    mainPart.DeleteReferenceRelationship(id);
-                    var hyperlink = lstHyperlink.Where(o => string.Compare(o.Id?.Value, id, StringComparison.OrdinalIgnoreCase) == 0).FirstOrDefault();
+                    part.DeleteReferenceRelationship(id);
+                    var hyperlink = partHyperlinks.Where(o => string.Compare(o.Id?.Value, id, StringComparison.OrdinalIgnoreCase) == 0).FirstOrDefault();
                     if (hyperlink != null)
                     {
                         hyperlink.Remove();
