@@ -63,13 +63,11 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
                         , Expression.Assign(p1, Expression.Constant(null, p1.Type)));
 
                     // Indexer results that expose a Value member are unwrapped one more level;
-                    // items without it fall back to a run-time lookup of "Value" on the source.
+                    // items without it are returned as they are.
                     PropertyInfo valueProperty = propType.GetProperty("Value");
                     if (valueProperty == null)
                     {
-                        return Expression.Call(GetType().GetMethod("GetObjectPropertyValue", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy),
-                                       fromInstanceExpression,
-                                       Expression.Constant("Value"));
+                        return p1;
                     }
 
                     var p2 = builder.CreateVariable(valueProperty.PropertyType, null);
