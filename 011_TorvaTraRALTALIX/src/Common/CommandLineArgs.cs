@@ -48,7 +48,7 @@ namespace TorvaTra.RALTALIX.Common
 
                 // A plain argument goes to the last key only while that key's value is still
                 // empty. Further plain arguments are dropped, so "-out a b" gives out=a.
-                if (string.IsNullOrEmpty(_dic.Last().Value))
+                if (_dic.Count > 0 && string.IsNullOrEmpty(_dic.Last().Value))
                 {
                     _dic[_dic.Last().Key] = target;
                 }

@@ -70,6 +70,8 @@ namespace TorvaTra.RALTALIX.Tests.Collector
             {
                 Assert.Contains(option, text);
             }
+            // A plain argument before the first option is ignored.
+            Assert.Equal(text, Run("stray", "-h").Text);
         }
 
         [Theory]
