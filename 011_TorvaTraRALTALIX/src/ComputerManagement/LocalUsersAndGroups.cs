@@ -172,6 +172,7 @@ namespace TorvaTra.RALTALIX.ComputerManagement
             if (this._ldap)
             {
                 provider = @"LDAP";
+                path = @"{0}://{1}";
             }
 
             using (DirectoryEntry el = new DirectoryEntry(string.Format(path, provider, Environment.MachineName)))
