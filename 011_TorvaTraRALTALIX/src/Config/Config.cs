@@ -42,8 +42,8 @@ namespace TorvaTra.RALTALIX.Config
                 return false;
             Object[] args = data.GetParams("param");
             var clazz = Type.GetType(className);
-            // The argument types pick the overload. When there are no "param" values, types stays
-            // null.
+            // The argument types pick the overload. When there are no "param" values, types is
+            // empty.
             var types = args?.Select(o => o.GetType()).ToArray();
             var method = clazz.GetMethod(methodName, types);
 
@@ -61,12 +61,12 @@ namespace TorvaTra.RALTALIX.Config
                                                        // task polls it every 100 ms so that cancelling the
                                                        // token can end the wait even while Invoke is still
                                                        // running.
-                                                       using (var t = Task<object>.Run(() =>
+                                                       var t = Task<object>.Run(() =>
                                                                                        {
                                                                                            this.Data = method.Invoke(null, args);
                                                                                            return this.Data;
                                                                                        }
-                                                                                      , token))
+                                                                                      , token);
                                                        {
                                                            while (!t.IsCompleted)
                                                            {
@@ -286,14 +286,16 @@ namespace TorvaTra.RALTALIX.Config
                     job.AsyncWaitHandle.WaitOne(timespan);
                     if (!job.IsCompleted)
                     {
+                        ps.Stop();
                         throw new RuntimeException(string.Format(Resources.Msg_Err_ExcecuteTimeout, timeout));
                     }
                 }
                 finally
                 {
-                    // EndInvoke runs even on timeout, so the pipeline's own failure can replace
-                    // the timeout exception. It also blocks until the pipeline finishes.
-                    ps.EndInvoke(job);
+                    // EndInvoke is skipped when the pipeline was stopped on timeout, so the
+                    // timeout exception is kept. It blocks until the pipeline finishes.
+                    if (ps.InvocationStateInfo.State != PSInvocationState.Stopped)
+                        ps.EndInvoke(job);
                     job.AsyncWaitHandle.Close();
                 }
 

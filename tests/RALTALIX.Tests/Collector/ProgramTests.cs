@@ -139,6 +139,36 @@ namespace TorvaTra.RALTALIX.Tests.Collector
             Assert.Equal(fileVersion, result.RootElement.GetProperty("version").GetString());
         }
 
+        public static class SlowMethod
+        {
+            public static void Wait() => System.Threading.Thread.Sleep(TimeSpan.FromSeconds(10));
+        }
+
+        [Fact]
+        public void C3_TimedOutSteps_AreStoppedAndReportedAsTimeouts()
+        {
+            var def = WriteDefinition(
+                Sequence(1, "Slow", "xml", "Configuration/Slow/Shell", PowerShell, ("command", "Start-Sleep -Seconds 60; 'late'")),
+                Sequence(2, "Slow", "xml", "Configuration/Slow/Method", "TorvaTra.RALTALIX.Config.MethodConfig",
+                    ("class", typeof(SlowMethod).AssemblyQualifiedName), ("method", nameof(SlowMethod.Wait))),
+                Sequence(3, "Slow", "xml", "Configuration/Slow/After", PowerShell, ("command", "'after'")));
+            var zip = Path.Combine(_dir, "o.zip");
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+
+            var (code, _) = Run("-def", def, "-out", zip, "-timeout", "1");
+
+            // The hung pipeline is stopped at the timeout instead of being waited for.
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(30), watch.Elapsed.ToString());
+            Assert.Equal(0, code);
+            using var archive = ZipFile.OpenRead(zip);
+            using var reader = new StreamReader(archive.GetEntry("raltalix_result.json").Open());
+            using var result = JsonDocument.Parse(reader.ReadToEnd());
+            var details = result.RootElement.GetProperty("results").EnumerateArray().ToList();
+            Assert.Equal(new[] { 1, 1, 0 }, details.Select(o => o.GetProperty("status").GetInt32()));
+            Assert.Contains("did not finish within 1 seconds", details[0].GetProperty("message").GetString());
+            Assert.Contains("did not finish within the timeout (1): Wait", details[1].GetProperty("message").GetString());
+        }
+
         [Fact]
         public void C3_UnknownOutType_Returns1AndSavesNoArchive()
         {
