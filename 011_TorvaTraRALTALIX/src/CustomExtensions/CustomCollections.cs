@@ -382,18 +382,23 @@ namespace TorvaTra.RALTALIX.CustomExtensions
                     if ((t1 != null) && (t2 !=  null) && (t1.Count() == t2.Count()))
                     {
                         //属性数が同じだった場合は、すべての属性をチェックする。
+                        bool matched = true;
                         foreach (var target in t2)
                         {
                             string attrName = target.Name.LocalName;
                             string attrValue = target.Value;
                             if (!t1.Any(o => (String.Compare(o.Name.LocalName, attrName, StringComparison.OrdinalIgnoreCase) == 0) && (String.Compare(o.Value, attrValue, StringComparison.OrdinalIgnoreCase) == 0)))
                             {
-                                // The first same-named child whose attributes differ ends the
-                                // search with null; later siblings are not tried.
-                                return null;
+                                // A same-named child whose attributes differ is skipped and
+                                // later siblings are still tried.
+                                matched = false;
+                                break;
                             }
                         }
-                        return element;
+                        if (matched)
+                        {
+                            return element;
+                        }
                     }
                 }
             }
@@ -472,7 +477,7 @@ namespace TorvaTra.RALTALIX.CustomExtensions
                     return false;
                 }
                 string value = attr.Value;
-                if (((attributeValue == null) && (value == null)) || (String.Compare(attributeValue, value, StringComparison.OrdinalIgnoreCase) == 0))
+                if ((attributeValue == null) || (String.Compare(attributeValue, value, StringComparison.OrdinalIgnoreCase) == 0))
                 {
                     //属性値指定がなければ、OK
                     //属性値が合致すれば、OK
