@@ -29,11 +29,11 @@ namespace TorvaTra.RALTALIX.CustomExtensions
 
             // Lists every member whose bits are all set in the value, and always lists a member
             // equal to 0. Example: with A=1, B=2, C=4, the value 3 gives A and B.
-            var inputValue = (int)(object)value;
+            var inputValue = Convert.ToInt64(value);
 
             foreach (var enumValue in Enum.GetValues(typeof(T)))
             {
-                int intValue = (int)(object)enumValue;
+                long intValue = Convert.ToInt64(enumValue);
                 if ((intValue & inputValue) == intValue)
                 {
                     strings.Add(enumValue.ToString());
