@@ -80,17 +80,16 @@ namespace TorvaTra.RALTALIX.CustomExtensions
             {
                 return (trg as RegDataDictionary);
             }
-            // Only the exact base type takes this branch; a ManagementObject is a subclass and is
-            // read by reflection instead.
-            if (t == typeof(System.Management.ManagementBaseObject))
+            // The base type and its subclasses, such as ManagementObject, take this branch.
+            if (trg is System.Management.ManagementBaseObject)
             {
                 return (trg as System.Management.ManagementBaseObject).ToRegData();
             }
-            // An indexer is also public and readable; GetValue with null arguments throws for it.
+            // Indexers are skipped, since GetValue with null arguments cannot read them.
             var properties = trg.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
             foreach (var property in properties)
             {
-                if (!property.CanRead)
+                if (!property.CanRead || (property.GetIndexParameters().Length > 0))
                 {
                     continue;
                 }
@@ -418,6 +417,7 @@ namespace TorvaTra.RALTALIX.CustomExtensions
                     }
                     oldRoots.ReplaceSelf(cloneNavi);
                 }
+                _rootNavi = cloneNavi;
             }
         }
 
@@ -744,8 +744,8 @@ namespace TorvaTra.RALTALIX.CustomExtensions
             {
                 return;
             }
-            // The cast throws on a non-element child such as a text node or comment.
-            foreach (XmlElement item in rootElement.ChildNodes)
+            // Only element children are imported; text nodes and comments are skipped.
+            foreach (XmlElement item in rootElement.ChildNodes.OfType<XmlElement>())
             {
                 ImportNode(item);
             }
@@ -827,7 +827,12 @@ namespace TorvaTra.RALTALIX.CustomExtensions
         public virtual RegDataDictionary Clone()
         {
             // Copies the entries only; values are shared, and the XML state is not carried over.
-            return new RegDataDictionary(this);
+            var clone = new RegDataDictionary(this.Count, (this.Comparer as StringComparer) ?? StringComparer.OrdinalIgnoreCase);
+            foreach (var item in this)
+            {
+                clone.Add(item.Key, item.Value);
+            }
+            return clone;
         }
     }
 }
