@@ -65,8 +65,14 @@ namespace TorvaTra.RALTALIX.DateAndTime
             _tzRegKeyName = dict.GetValueOrDefault("TzRegKeyName", null);
 
             // FindSystemTimeZoneById throws if TzRegKeyName is null or no zone has that id. In
-            // that case construction fails instead of leaving the display name null.
-            var coreName = TimeZoneInfo.FindSystemTimeZoneById(_tzRegKeyName);
+            // that case the display name is left null.
+            TimeZoneInfo coreName = null;
+            if (_tzRegKeyName != null)
+            {
+                try { coreName = TimeZoneInfo.FindSystemTimeZoneById(_tzRegKeyName); }
+                catch (TimeZoneNotFoundException) { }
+                catch (InvalidTimeZoneException) { }
+            }
             if(coreName != null)
             {
                 _tzRegDisplayName = coreName.DisplayName;
