@@ -27,7 +27,11 @@ namespace TorvaTra.RALTALIX.DateAndTime
 
             // An unknown or null key name makes FindSystemTimeZoneById throw, so the display name
             // and DST fields are filled only for a zone that resolves.
-            var coreName = System.TimeZoneInfo.FindSystemTimeZoneById(_timeZoneKeyName);
+            System.TimeZoneInfo coreName = null;
+            try { coreName = System.TimeZoneInfo.FindSystemTimeZoneById(_timeZoneKeyName); }
+            catch (System.ArgumentNullException) { }
+            catch (System.TimeZoneNotFoundException) { }
+            catch (System.InvalidTimeZoneException) { }
             if (coreName != null)
             {
                 _timeZoneDisplayName = coreName.DisplayName;
