@@ -356,7 +356,7 @@ namespace TorvaTra.RALTALIX
             }
 
             Type destPropertyType = destPropertyExpression.Type;
-            Expression defaultValueExpression = Expression.Constant(null, destPropertyType);
+            Expression defaultValueExpression = Expression.Default(destPropertyType);
 
             if (defaultValue != null)
             {
@@ -375,8 +375,9 @@ namespace TorvaTra.RALTALIX
             void CreateConditionalExpression(Expression valueExpr)
             {
                 // A null source value assigns the attribute default. With no default given, it
-                // assigns null converted to the destination type.
-                localBuilder.AppendCondition(Expression.NotEqual(valueExpr, Expression.Constant(null, valueExpr.Type))
+                // assigns the destination type's default.
+                bool cannotBeNull = valueExpr.Type.IsValueType && Nullable.GetUnderlyingType(valueExpr.Type) == null;
+                localBuilder.AppendCondition(cannotBeNull ? (Expression)Expression.Constant(true) : Expression.NotEqual(valueExpr, Expression.Constant(null, valueExpr.Type))
                                         , Expression.Assign(destPropertyExpression, Expression.Convert(valueExpr, destPropertyType))// Create value expression True clause.
                                         , Expression.Assign(destPropertyExpression, defaultValueExpression) // Create value expression False clause.
                                         );
@@ -578,7 +579,7 @@ namespace TorvaTra.RALTALIX
 
             DirectXmlBase data = this;
 
-            XmlDocument docFunc = parent.OwnerDocument;
+            XmlDocument docFunc = parent as XmlDocument ?? parent.OwnerDocument;
             XmlNode objFuncNode;
 
             // Without a root node, the properties are written straight into the parent.
