@@ -108,19 +108,19 @@ namespace TorvaTra.RALTALIX
             var exp = CreateVariable(valueType, name);
             if(valueExpression == null || valueExpression.Type == null )
             {
-                this.AppendAssign(exp, System.Linq.Expressions.Expression.Constant(null, valueType));
+                this.AppendAssign(exp, System.Linq.Expressions.Expression.Constant(null, exp.Type));
             }
             else if(valueExpression.Type != type)
             {
                 //直接转换将会出ERROR
                 AppendCondition(
-                    System.Linq.Expressions.Expression.NotEqual(valueExpression, System.Linq.Expressions.Expression.Constant(null)),
+                    System.Linq.Expressions.Expression.NotEqual(System.Linq.Expressions.Expression.Convert(valueExpression, typeof(object)), System.Linq.Expressions.Expression.Constant(null)),
                     System.Linq.Expressions.Expression.Assign(exp, System.Linq.Expressions.Expression.Convert(valueExpression, exp.Type)),
                     System.Linq.Expressions.Expression.Assign(exp, System.Linq.Expressions.Expression.Constant(null, exp.Type)));
             }
             else
             {
-                AppendAssign(exp, valueExpression);
+                AppendAssign(exp, System.Linq.Expressions.Expression.Convert(valueExpression, exp.Type));
             }
             return exp;
         }
