@@ -147,10 +147,9 @@ namespace TorvaTra.RALTALIX {
             }
             else if (TypeIsMultipleDirectXml(type)) {
                 //為 IEnumerable< DirectXmlBase >
-                var childType = type.GenericTypeArguments?[0];
-                // Only the first generic argument is used. A type that is not generic, such as an
-                // array, has an empty GenericTypeArguments, so indexing it throws instead of
-                // returning null.
+                var childType = type.IsArray ? type.GetElementType() : (type.GenericTypeArguments.Length > 0 ? type.GenericTypeArguments[0] : null);
+                // Only the first generic argument is used. An array has no generic arguments,
+                // so its element type is used instead.
                 xmlAttribute = childType != null ? AttributeUtil.GetDirectXmlAttribute(childType) : null;
             }
 
