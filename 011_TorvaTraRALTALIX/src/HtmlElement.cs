@@ -70,13 +70,13 @@ namespace TorvaTra.RALTALIX {
         /// The name group refuses a leading '!' or '/', so closing tags and comment or doctype
         /// markers are never taken as child tags.
         /// </summary>
-        protected static readonly Regex RegexChildTag = new Regex(@"(?<tag><\ *(?<name>[^!/]?[^<>/\ ]+)[^<>]*>)", RegexOptions.IgnoreCase);
-        protected static readonly Regex RegexRootTag = new Regex(@"^\ *(?<tag><\ *(?<name>[^!/]?[^<>/\ ]+)[^<>]*>)", RegexOptions.IgnoreCase);
+        protected static readonly Regex RegexChildTag = new Regex(@"(?<tag><\ *(?<name>[^!/]?[^<>/\s]+)[^<>]*>)", RegexOptions.IgnoreCase);
+        protected static readonly Regex RegexRootTag = new Regex(@"^\ *(?<tag><\ *(?<name>[^!/]?[^<>/\s]+)[^<>]*>)", RegexOptions.IgnoreCase);
         /// <summary>
-        /// Only double-quoted values that are preceded by a space and followed by a space or '&gt;'
-        /// are captured. Unquoted values, or an attribute right before "/&gt;", are skipped.
+        /// Only double-quoted values that are preceded by whitespace and followed by whitespace or
+        /// '&gt;' are captured. Unquoted values, or an attribute right before "/&gt;", are skipped.
         /// </summary>
-        protected static readonly Regex RegexAttribute = new Regex(@"(?<=\ )(?<name>[a-zA-Z0-9]+?)\ *=\ *""(?<value>[^<>""=]*)""(?=\ |>)", RegexOptions.IgnoreCase);
+        protected static readonly Regex RegexAttribute = new Regex(@"(?<=\s)(?<name>[a-zA-Z0-9]+?)\ *=\ *""(?<value>[^<>""=]*)""(?=\s|>)", RegexOptions.IgnoreCase);
         protected static readonly Regex RegexEmptyTag = new Regex(@"/\ *>$", RegexOptions.IgnoreCase);
         protected static readonly Regex RegexComment = new Regex(@"<!--[\s\S]*?-->", RegexOptions.IgnoreCase);
         /// <summary>
@@ -250,10 +250,10 @@ namespace TorvaTra.RALTALIX {
 
             nl = nl.Substring(tag.Length).Trim();
 
-            // The tag name is inserted into the pattern without escaping, and this match is
-            // case-sensitive, unlike RangeMatchElement. A closing tag whose case differs is
+            // The tag name is escaped into the pattern, but this match is case-sensitive, unlike
+            // RangeMatchElement. A closing tag whose case differs is
             // therefore kept in the body.
-            var ce = Regex.Match(nl, @"(<\ */\ *" + name + @"\ *>)$");
+            var ce = Regex.Match(nl, @"(<\ */\ *" + Regex.Escape(name) + @"\ *>)$");
 
             if (ce.Success) {
                 var gv = ce.Groups[1].Value;
@@ -408,9 +408,9 @@ namespace TorvaTra.RALTALIX {
                 return false;
             }
 
-            // The pattern also matches longer names that begin with tagName, so "<b" matches
-            // "<br>" and "<body>".
-            var stmc = Regex.Matches(content, @"(<\ *" + tagName + @"\ *[^<>]*?>)", RegexOptions.IgnoreCase);
+            // The name must end at whitespace, '/' or '>', so "<b" does not match
+            // "<br>" or "<body>".
+            var stmc = Regex.Matches(content, @"(<\ *" + Regex.Escape(tagName) + @"(?=[\s/>])[^<>]*?>)", RegexOptions.IgnoreCase);
 
             if (stmc.Count == 0) {
                 return false;
@@ -425,7 +425,7 @@ namespace TorvaTra.RALTALIX {
                 return true;
             }
 
-            var enmc = Regex.Matches(content, @"(<\ */\ *" + tagName + @"\ *>)", RegexOptions.IgnoreCase);
+            var enmc = Regex.Matches(content, @"(<\ */\ *" + Regex.Escape(tagName) + @"\ *>)", RegexOptions.IgnoreCase);
 
             if (enmc.Count == 0) {
                 return false;

@@ -60,5 +60,16 @@ namespace TorvaTra.RALTALIX.Tests.Collector.Tools
             Assert.Equal("7 characters", tables[1].Descendants("Value").Single().Value);
             Assert.DoesNotContain("hidden", gpo.ToString());
         }
+
+        [Fact]
+        public void TagsSplitByLineBreaksAndBoldAroundBreaksParseApart()
+        {
+            string Shape(HtmlElement e) => e.Name + (e.Class == null ? "" : "." + e.Class) + (e.Value == null ? "" : "=" + e.Value)
+                + "(" + string.Join(",", e.GetShallowChildElements().Select(Shape)) + ")";
+
+            var html = new HtmlElement("<div><table\nclass=\"info\"><tr><td>x</td></tr></table><b>a<br/>b</b><b>c</b></div>", 0);
+
+            Assert.Equal("div(table.info(tr(td(text=x()))),b(text=a(),text=b()),b(text=c()))", Shape(html));
+        }
     }
 }
