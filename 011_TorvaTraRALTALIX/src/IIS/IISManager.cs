@@ -10,7 +10,7 @@ namespace TorvaTra.RALTALIX.IIS
 {
     public class IISManager : IDisposable
     {
-        private IReadOnlyList<IISFeature> _features;
+        private IReadOnlyList<IISFeature> _features = new List<IISFeature>();
         private readonly RegDataDictionaryCollection<RegDataDictionary> _featureDelegationList = new RegDataDictionaryCollection<RegDataDictionary>();
         private RegDataDictionary _inetStp;
         private ApplicationPool _defaultAppPool;
