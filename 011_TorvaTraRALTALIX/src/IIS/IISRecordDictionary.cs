@@ -72,6 +72,20 @@ namespace TorvaTra.RALTALIX.IIS
 
         protected IISRecordDictionary(SerializationInfo serializationInfo, StreamingContext streamingContext) : base(serializationInfo, streamingContext)
         {
+            foreach (SerializationEntry entry in serializationInfo)
+            {
+                if (entry.Name == "IISRecordDictionary.Order") { Order = serializationInfo.GetInt32(entry.Name); }
+                else if (entry.Name == "IISRecordDictionary.RecordType") { RecordType = (RecordType)serializationInfo.GetValue(entry.Name, typeof(RecordType)); }
+                else if (entry.Name == "IISRecordDictionary.EntryType") { EntryType = (EntryType)serializationInfo.GetValue(entry.Name, typeof(EntryType)); }
+            }
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("IISRecordDictionary.Order", Order);
+            info.AddValue("IISRecordDictionary.RecordType", RecordType, typeof(RecordType));
+            info.AddValue("IISRecordDictionary.EntryType", EntryType, typeof(EntryType));
         }
         #endregion
 
