@@ -290,8 +290,8 @@ namespace TorvaTra.RALTALIX.IIS
             CollectionSchemaHandlersDictionary = GetWebServerCollectionSchemaHandlers();
             FlagsHandlersAccessPolicy = GetWebServerFlagsSchemaHandlersAccessPolicy();
             FlagsSecurityAccess = GetWebServerFlagsSchemaSecurityAccess();
-            // The caching profiles collection is looked up directly under the caching section with
-            // "profiles" as the addElement name.
+            // The caching profiles collection is looked up under the profiles child of the caching
+            // section, with add as the item element name.
             CollectionSchemaCachingProfiles = GetWebServerCollectionSchemaCachingProfiles();
         }
 
@@ -565,7 +565,7 @@ namespace TorvaTra.RALTALIX.IIS
         /// Throws if the caching section is missing, since GetCollectionSchemaData does not test
         /// for null.
         /// </summary>
-        public IReadOnlyDictionary<string, object> GetWebServerCollectionSchemaCachingProfiles() => GetCollectionSchemaData(WebServerCaching, "profiles");
+        public IReadOnlyDictionary<string, object> GetWebServerCollectionSchemaCachingProfiles() => GetCollectionSchemaData(GetChildSchema(WebServerCaching, "profiles"), NameRecordElementAdd);
 
         /// <summary>
         /// <see cref="LogSection"/> schema data.
