@@ -122,6 +122,8 @@ namespace TorvaTra.RALTALIX.IIS
       if (data == null)
         return;
 
+      SiteId = data.SiteId;
+
       _general = data.General.Clone();
       _limits = data.Limits.Clone();
       _traceFailedRequestsLogging = data.TraceFailedRequestsLogging.Clone();
