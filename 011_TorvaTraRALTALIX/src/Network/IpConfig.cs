@@ -137,17 +137,11 @@ namespace TorvaTra.RALTALIX.Network
         public void SetData()
         {
             // 保持用のデータ
-            if (_ipConfiguration == null)
-            {
-                // The collections are created only when null, so calling SetData again appends to
-                // the earlier results rather than replacing them.
-                _ipConfiguration = new CustomExtensions.RegDataDictionary();
-            }
-            if (_networkAdapters == null)
-            {
-                _networkAdapters
-                    = new List<CustomExtensions.RegDataDictionary>();
-            }
+            // The collections are recreated on every call, so calling SetData again replaces
+            // the earlier results rather than appending to them.
+            _ipConfiguration = new CustomExtensions.RegDataDictionary();
+            _networkAdapters
+                = new List<CustomExtensions.RegDataDictionary>();
 
             // コマンドの結果を取得する
             string text = IpConfig.GetTextForAll();
