@@ -75,12 +75,12 @@ namespace TorvaTra.RALTALIX.Security
 			var regAce = @"(\(.+?\))+";
 			_listAce = new List<string>();
 
-			// Each match overwrites the list, so the last run of parenthesised entries wins; the
+			// Each match appends to the list, so every run of parenthesised entries is kept; the
 			// surrounding parentheses are stripped.
 			foreach (Match match in Regex.Matches(sddl, regAce))
 			{
 				if (match.Groups.Count < 2) continue;
-				_listAce = match.Groups[1].Captures.Cast<Capture>().Select(x => x.Value.Trim().TrimStart('(').TrimEnd(')')).ToList();
+				_listAce.AddRange(match.Groups[1].Captures.Cast<Capture>().Select(x => x.Value.Trim().TrimStart('(').TrimEnd(')')));
 			}
 
 			_sids = sids;
