@@ -185,7 +185,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
                         DesktopInteract = "0";
                         // Any account other than LocalSystem, compared without regard to case, is
                         // reported as Account "1".
-                        if (AccountName.Equals("localSystem", StringComparison.CurrentCultureIgnoreCase))
+                        if (string.Equals(AccountName, "localSystem", StringComparison.CurrentCultureIgnoreCase))
                         {
                             LocalSystemAccount = "1";
                             Account = "0";
