@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Management;
@@ -243,7 +244,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
                         DateTime ot;
                         // InstalledOn may be missing or unparsable. In that case both date fields
                         // stay null and the hotfix is still listed.
-                        if (DateTime.TryParse(entity["InstalledOn"]?.ToString(), out ot))
+                        if (DateTime.TryParse(entity["InstalledOn"]?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out ot))
                         {
                             update.InstallDateDateTime = ot;
                             update.InstallDate = ot.ToString("yyyyMMdd");
