@@ -74,7 +74,7 @@ namespace TorvaTra.RALTALIXReportLib
         {
             if (!disposedValue)
             {
-                if (_data != null)
+                if (disposing && _data != null)
                 {
                     _data.Clear();
                     _data = null;
