@@ -16,7 +16,7 @@ using Xunit;
 namespace TorvaTra.RALTALIX.Tests.Collector
 {
     /// <summary>
-    /// The embedded default definition (C4, starting C6-C24): what it names resolves, and a run
+    /// The embedded default definition: what it names resolves, and a run
     /// with no -def on this machine, with the stand-ins of stubs/ on PATH and PSModulePath (Tools.StandIns).
     /// </summary>
     [Collection(CollectorConsoleCollection.Name)]
@@ -88,7 +88,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector
         }
 
         [Fact]
-        public void C4_NoDefinition_EveryJobLeavesARecord_DataWhereItRunsHere()
+        public void NoDefinition_EveryJobLeavesARecord_DataWhereItRunsHere()
         {
             var saved = new Dictionary<string, string>
             {

@@ -9,13 +9,13 @@ using Xunit;
 namespace TorvaTra.RALTALIX.Tests.Collector
 {
     /// <summary>
-    /// Archive entries plain, or deflated and RSA-encrypted with a public key (C5). The key pair
+    /// Archive entries plain, or deflated and RSA-encrypted with a public key. The key pair
     /// is made here, in memory.
     /// </summary>
     public class EncryptUtilTests
     {
         [Fact]
-        public void C5_WithPublicKey_EntryDecryptsAndInflatesToTheText()
+        public void WithPublicKey_EntryDecryptsAndInflatesToTheText()
         {
             using var rsa = RSA.Create(2048);
             // Long enough that the deflated bytes span several RSA blocks.

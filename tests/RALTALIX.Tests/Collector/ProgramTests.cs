@@ -20,7 +20,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector
     }
 
     /// <summary>
-    /// The collector from its command line (C1-C3; C4 in DefaultDefinitionTests).
+    /// The collector from its command line (the default definition in DefaultDefinitionTests).
     /// </summary>
     [Collection(CollectorConsoleCollection.Name)]
     public class ProgramTests : IDisposable
@@ -60,7 +60,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector
         private const string PowerShell = "TorvaTra.RALTALIX.Config.PowerShellCommandConfigEx";
 
         [Fact]
-        public void C1_Help_PrintsOptions()
+        public void Help_PrintsOptions()
         {
             var (code, text) = Run("-h");
 
@@ -77,7 +77,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector
         [Theory]
         [InlineData("-timeout", "abc", "The timeout is not an integer: abc")]
         [InlineData("-def", "missing.xml", "The file was not found: missing.xml")]
-        public void C2_BadArgument_Returns1WithMessage(string option, string value, string message)
+        public void BadArgument_Returns1WithMessage(string option, string value, string message)
         {
             var zip = Path.Combine(_dir, "o.zip");
 
@@ -89,7 +89,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector
         }
 
         [Fact]
-        public void C3_Definition_RunsEverySequenceIntoTheArchive()
+        public void Definition_RunsEverySequenceIntoTheArchive()
         {
             var script = Path.Combine(_dir, "greeting.ps1");
             File.WriteAllText(script, "function Get-Greeting { 'hello' }");
@@ -145,7 +145,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector
         }
 
         [Fact]
-        public void C3_TimedOutSteps_AreStoppedAndReportedAsTimeouts()
+        public void TimedOutSteps_AreStoppedAndReportedAsTimeouts()
         {
             var def = WriteDefinition(
                 Sequence(1, "Slow", "xml", "Configuration/Slow/Shell", PowerShell, ("command", "Start-Sleep -Seconds 60; 'late'")),
@@ -170,7 +170,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector
         }
 
         [Fact]
-        public void C3_UnknownOutType_Returns1AndSavesNoArchive()
+        public void UnknownOutType_Returns1AndSavesNoArchive()
         {
             var def = WriteDefinition(Sequence(1, "Shell", "csv", "Configuration/Value", PowerShell, ("command", "'x'")));
             var zip = Path.Combine(_dir, "o.zip");

@@ -14,7 +14,7 @@ using Xunit;
 namespace TorvaTra.RALTALIX.Tests.FastReport
 {
     /// <summary>
-    /// F3: the designers on a stand-in report that holds the data sources each one reads, as a
+    /// The designers on a stand-in report that holds the data sources each one reads, as a
     /// design's report script would call them.
     /// </summary>
     public class DesignersTests

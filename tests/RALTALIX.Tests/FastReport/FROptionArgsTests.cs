@@ -6,7 +6,7 @@ using Xunit;
 namespace TorvaTra.RALTALIX.Tests.FastReport
 {
     /// <summary>
-    /// F5: the report command-line options and the design target.
+    /// The report command-line options and the design target.
     /// </summary>
     public class FROptionArgsTests
     {

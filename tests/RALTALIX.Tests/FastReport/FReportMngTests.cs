@@ -14,7 +14,7 @@ using Word = DocumentFormat.OpenXml.Wordprocessing;
 namespace TorvaTra.RALTALIX.Tests.FastReport
 {
     /// <summary>
-    /// F1: a design printed with the unpacked data and exported with the design's settings.
+    /// A design printed with the unpacked data and exported with the design's settings.
     /// </summary>
     public class FReportMngTests
     {

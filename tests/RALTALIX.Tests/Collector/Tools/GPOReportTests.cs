@@ -25,7 +25,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector.Tools
             "</body></html>";
 
         /// <summary>
-        /// C7: Get-GPOReport (stand-in module on PSModulePath) into GPOReport_* records: title
+        /// Get-GPOReport (stand-in module on PSModulePath) into GPOReport_* records: title
         /// table and hidden parts left out, sections numbered, a table in a cell becomes a sub table
         /// of the same content.
         /// </summary>

@@ -49,7 +49,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector.Tools
             => Assert.Single((List<RegDataDictionary>)adapter[key]);
 
         /// <summary>
-        /// C23: ipconfig /all through the stand-in: the first block is the machine, every later
+        /// ipconfig /all through the stand-in: the first block is the machine, every later
         /// block an adapter whose mask and lease lines go to the address they follow.
         /// </summary>
         [Fact]

@@ -11,7 +11,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector.Tools
     public class PolicyTests
     {
         /// <summary>
-        /// C8: gpresult /V text as printed, and the /X report re-declared as UTF-8 text.
+        /// gpresult /V text as printed, and the /X report re-declared as UTF-8 text.
         /// </summary>
         [Fact]
         public void GPResultReturnsTextAndXmlReport()
@@ -40,7 +40,7 @@ namespace TorvaTra.RALTALIX.Tests.Collector.Tools
         }
 
         /// <summary>
-        /// C9: the nine account policy values from the System Access section of the exported INF.
+        /// The nine account policy values from the System Access section of the exported INF.
         /// </summary>
         [Fact]
         public void AccountPolicyReadsSystemAccessFromExport()

@@ -8,7 +8,7 @@ using Xunit;
 namespace TorvaTra.RALTALIX.Tests.Collector.Tools
 {
     /// <summary>
-    /// C24: SDDL text into owner/group, the ACL header and one ACE per parenthesised entry.
+    /// SDDL text into owner/group, the ACL header and one ACE per parenthesised entry.
     /// </summary>
     public class SddlTests
     {
