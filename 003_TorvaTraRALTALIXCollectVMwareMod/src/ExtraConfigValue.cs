@@ -27,10 +27,7 @@ namespace TorvaTra.RALTALIX.CollectVMwareModel
 
             var list = str.Split('\n')?.Select(o => o?.TrimEnd('\r'))?.Select(o =>
             {
-                int i = idx;
-                idx++;
-
-                return new ColumnValue(o, i);
+                return new ColumnValue(o, idx++);
 
             })?.ToList();
 

@@ -406,12 +406,12 @@ namespace TorvaTra.RALTALIX.CollectVMwareModel
                 }
                 pnicList.RemoveAll(o =>
                 {
-                    IEnumerable<string> a = targets.Where(x => string.Compare(x, o, StringComparison.OrdinalIgnoreCase) == 0);
-                    if (a == null)
+                    IEnumerable<string> matches = targets.Where(x => string.Compare(x, o, StringComparison.OrdinalIgnoreCase) == 0);
+                    if (matches == null)
                     {
                         return false;
                     }
-                    return a.Any();
+                    return matches.Any();
                 });// remove matched items
             }
 

@@ -70,10 +70,10 @@ namespace TorvaTra.RALTALIX.CollectVMwareModel
                 List<HostVirtualNic> ls = new List<HostVirtualNic>();
                 foreach (var vnicKey in selectedVnic)
                 {
-                    var host = candidateVnic.Where(o => string.Compare(o.key, vnicKey, StringComparison.OrdinalIgnoreCase) == 0)?.FirstOrDefault();
-                    if (host != null)
+                    var vnic = candidateVnic.Where(o => string.Compare(o.key, vnicKey, StringComparison.OrdinalIgnoreCase) == 0)?.FirstOrDefault();
+                    if (vnic != null)
                     {
-                        ls.Add(host);
+                        ls.Add(vnic);
                     }
                 }
                 return ls;

@@ -68,10 +68,10 @@ namespace TorvaTra.RALTALIX.FRDesignConfig
             long result = 0;
             // The aggregate picks the row with the largest id. On an empty table it returns
             // nothing and the result stays 0. Example: ids 0 and 3 give 4.
-            DataRow[] tmp = _table.Select("Id=MAX(Id)");
-            if (tmp != null && tmp.Any())
+            DataRow[] maxIdRows = _table.Select("Id=MAX(Id)");
+            if (maxIdRows != null && maxIdRows.Any())
             {
-                DataRow row = tmp[0];
+                DataRow row = maxIdRows[0];
                 if (row != null)
                 {
                     result = (int)row[IdColumnName] + 1;
