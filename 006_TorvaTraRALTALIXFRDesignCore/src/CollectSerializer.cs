@@ -24,8 +24,8 @@ namespace TorvaTra.RALTALIX.FRDesignCore
         {
             using (MemoryStream stream = new MemoryStream())
             {
-                DataContractSerializer serializer2 = new DataContractSerializer(typeof(T2));
-                serializer2.WriteObject(stream, baseObj);
+                DataContractSerializer baseSerializer = new DataContractSerializer(typeof(T2));
+                baseSerializer.WriteObject(stream, baseObj);
                 // Rewinds to the start so the reader sees the whole document that was just
                 // written.
                 stream.Seek(0, SeekOrigin.Begin);

@@ -105,7 +105,7 @@ namespace TorvaTra.RALTALIX.FRDesignCore
                     break;
                 case FRExportType.XLSX:
                     var eXls = new Excel2007Export();
-                    ((PageSettingsConfig)settings).Overwrite((IFRConfig)designConfig?.ReportSettingsForXlsx);
+                    settings.Overwrite(designConfig?.ReportSettingsForXlsx);
                     if (settings.Wysiwyg.HasValue) eXls.Wysiwyg = settings.Wysiwyg.Value;
                     if (settings.Pagebreak.HasValue) eXls.PageBreaks = settings.Pagebreak.Value;
                     if (settings.SeamlessTable.HasValue) eXls.Seamless = settings.SeamlessTable.Value;
@@ -116,13 +116,12 @@ namespace TorvaTra.RALTALIX.FRDesignCore
                     _officeReportConfig = designConfig?.GetOpenXmlSettingsForXlsx();
                     break;
                 case FRExportType.PPTX:
-                    var ePptx = new PowerPoint2007Export();
-                    Export = ePptx;
+                    Export = new PowerPoint2007Export();
                     _officeReportConfig = designConfig?.DefaultOpenXmlSettings;
                     break;
                 case FRExportType.DOCX:
                     var eDocx = new Word2007Export();
-                    ((PageSettingsConfig)settings).Overwrite((IFRConfig)designConfig?.ReportSettingsForDocx);
+                    settings.Overwrite(designConfig?.ReportSettingsForDocx);
                     if (settings.Wysiwyg.HasValue) eDocx.Wysiwyg = settings.Wysiwyg.Value;
                     if (settings.PrintOptimized.HasValue) eDocx.PrintOptimized = settings.PrintOptimized.Value;
                     Word2007Export.RowHeightType? rht;
@@ -140,8 +139,7 @@ namespace TorvaTra.RALTALIX.FRDesignCore
                     break;
                 // Any type not listed above, including unknown values, is exported as PDF.
                 default:
-                    var eOthers = new PDFExport();
-                    Export = eOthers;
+                    Export = new PDFExport();
                     break;
             }
 

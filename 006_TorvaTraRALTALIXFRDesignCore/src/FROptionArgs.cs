@@ -33,7 +33,7 @@ namespace TorvaTra.RALTALIX.FRDesignCore
         /// </summary>
         public string DesignFile { get; set; }
         /// <summary>
-        /// Design config file(.jarci) installing directory
+        /// Design config file(.json) installing directory
         /// </summary>
         public string DesignConfigFile { get; protected set; }
 

@@ -169,9 +169,9 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
 
                 // In practice this never returns null, because InitDataSource throws when no
                 // relation is found. The check only covers an empty hours name.
-                var relation = InitDataSource(
+                var hoursDataSource = InitDataSource(
                     rootDataSourceName, hoursDataSourceName);
-                if (relation == null)
+                if (hoursDataSource == null)
                 {
                     // 親子リレーションシップが無い場合、当日から次のレコードにTableセルの行を切り替える
                     d1.Next();
@@ -202,7 +202,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
                         continue;
                     }
                     // 当日の値セルを取得 (1-HourはHeaderセルが位置することによるずれ [1- = + 0 - 1])
-                    var cell = ((TableRow)tableRow).ChildObjects[hour + 1] as TableCell;
+                    var cell = tableRow.ChildObjects[hour + 1] as TableCell;
                     if (cell == null)
                     {
                         // 次の親子リレーションシップに切り替える

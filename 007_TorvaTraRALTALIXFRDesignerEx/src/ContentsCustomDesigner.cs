@@ -75,14 +75,14 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
         /// </summary>
         public void ReadContentsConfig()
         {
-            object paramKey = _report.GetParameterValue(FRParameterKey.ContentsPageConfig.ToString());
+            object paramValue = _report.GetParameterValue(FRParameterKey.ContentsPageConfig.ToString());
             // Leaves any previously loaded configuration unchanged when the parameter is missing
             // or is not a byte array.
-            if (paramKey == null || paramKey is not byte[])
+            if (paramValue == null || paramValue is not byte[])
             {
                 return;
             }
-            _contentsConfig = ((byte[])paramKey).ToConfig<ContentsPageConfig>();
+            _contentsConfig = ((byte[])paramValue).ToConfig<ContentsPageConfig>();
         }
         /// <summary>
         /// Reads the ContentsPageConfig from file.
@@ -160,7 +160,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
         /// and children use SubTitleStyle.
         /// </summary>
         void SetContents(
-            List<ContentConfig> contents, BandBase band, Style tytleStyle,
+            List<ContentConfig> contents, BandBase band, Style titleStyle,
             float startIndent, float topSpace, string parentChapterNumber = null)
         {
             if (contents == null || band == null)
@@ -179,7 +179,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
 
                 string chapterNumber = $"{parentChapterNumber}{item.ChapterNumber}";
                 string displayText = $"{chapterNumber}. {item.Title}";
-                SetTextObject(band, topSpace, startIndent, tytleStyle, displayText);
+                SetTextObject(band, topSpace, startIndent, titleStyle, displayText);
 
                 var descriptions = item.Description;
                 var space = LineSpacing;
@@ -212,7 +212,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
         {
             if (string.IsNullOrEmpty(text))
             {
-                band.Height = (band as ReportComponentBase).CalcHeight() + topSpace + MinLineSpacing;
+                band.Height = band.CalcHeight() + topSpace + MinLineSpacing;
                 return;
             }
 
@@ -227,7 +227,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
                 text = text.Substring(m.Length);
             }
 
-            float newTop = (band as ReportComponentBase).CalcHeight() + topSpace;
+            float newTop = band.CalcHeight() + topSpace;
             TextObject obj = new()
             {
                 Text = text,
@@ -240,7 +240,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
             };
             if (style != null)
             {
-                (obj as ReportComponentBase).ApplyStyle(style);
+                obj.ApplyStyle(style);
             }
 
             band.AddChild(obj);

@@ -128,13 +128,13 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
             {
                 return null;
             }
-            var relation = _report?.Dictionary?.Relations;
-            if (relation == null || relation.Count == 0)
+            var relations = _report?.Dictionary?.Relations;
+            if (relations == null || relations.Count == 0)
             {
                 return null;
             }
             // Matching ignores case, and when several relations match, the first one wins.
-            return relation.Cast<Relation>().FirstOrDefault(
+            return relations.Cast<Relation>().FirstOrDefault(
                 o => string.Compare(o.ParentDataSource?.Name, parent, StringComparison.OrdinalIgnoreCase) == 0 &&
                 string.Compare(o.ChildDataSource?.Name, child, StringComparison.OrdinalIgnoreCase) == 0);
         }
@@ -364,7 +364,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
 
             // 先頭のmax件だけを残す
             textObject.Text = string.Join(separator, parts.Take(max));
-            (textObject as ReportComponentBase).GrowToBottom = false;
+            textObject.GrowToBottom = false;
             current += max;
             while (maximum > current)
             {
@@ -374,11 +374,11 @@ namespace TorvaTra.RALTALIX.FRDesignerEx
                 var tx = new TextObject();
                 if (style != null)
                 {
-                    (tx as ReportComponentBase).ApplyStyle(style);
+                    tx.ApplyStyle(style);
                 }
                 // The band height is measured again each time, so each new object sits below the
                 // one added just before.
-                float height = (band as ReportComponentBase).CalcHeight();
+                float height = band.CalcHeight();
                 tx.Height = Units.Centimeters * 0.5f;
                 tx.Anchor = anchor;
                 tx.CanBreak = canBreak;

@@ -221,7 +221,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
             // Rows and cells are ordered by Index. Entries whose Index failed to parse get −1 and
             // so come first.
             foreach (var row in rows.OrderBy(o => o.Index)) {
-                List<TableCell> headerList = new List<TableCell>();
+                List<TableCell> rowCells = new List<TableCell>();
                 foreach (var cell in row.Cells.OrderBy(o => o.Index)) {
                     //生成单元格
                     TableCell tabCell = CreateTableCell();
@@ -234,9 +234,9 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
                     if (cell.SubTableId != null) {
                         // Keep the cells already read from this row, so the part before the
                         // sub-table cell still shows in the table flushed above the sub-table.
-                        if (headerList.Any())
-                            list.Add(headerList.ToArray());
-                        headerList.Clear();
+                        if (rowCells.Any())
+                            list.Add(rowCells.ToArray());
+                        rowCells.Clear();
                         //移除内部线
                         if (!visibleInnerLine)
                             RemoveInnerLine(ref list);
@@ -264,10 +264,10 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
                         tabCell.ColSpan = cell.ColSpan;
                     if (cell.RowSpan > 1)
                         tabCell.RowSpan = cell.RowSpan;
-                    headerList.Add(tabCell);
+                    rowCells.Add(tabCell);
                 }
-                if (headerList != null && headerList.Any())
-                    list.Add(headerList.ToArray());
+                if (rowCells != null && rowCells.Any())
+                    list.Add(rowCells.ToArray());
             }
             //移除内部线
             if (!visibleInnerLine)
@@ -301,7 +301,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
                             // Bottom 8. Every cell except the first in a row loses its Left line.
                             // Subtracting (rather than masking) relies on the flag being set, as
                             // in cells whose style draws all four lines.
-                            border.Lines -= 1;
+                            border.Lines -= BorderLines.Left;
                         }
                         //处理右边垂直线
                         for (int tc = 0; tcCount - 1 > tc; tc++) {
@@ -309,7 +309,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
                             // Every cell except the last in a row loses its Right line. Together
                             // with the loop above, only the table's outer left and right edges
                             // keep vertical lines.
-                            border.Lines -= 2;
+                            border.Lines -= BorderLines.Right;
                         }
                     }
                 }
@@ -322,7 +322,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
                     // visit each cell; its result array is discarded.
                     Array.ConvertAll(list[i], o => {
                         var border = o.Border;
-                        border.Lines -= 4;
+                        border.Lines -= BorderLines.Top;
                         return border.Lines;
                     });
                 }
@@ -332,7 +332,7 @@ namespace TorvaTra.RALTALIX.FRDesignerEx.GPOReport {
                     // bottom edges remain.
                     Array.ConvertAll(list[i], o => {
                         var border = o.Border;
-                        border.Lines -= 8;
+                        border.Lines -= BorderLines.Bottom;
                         return border.Lines;
                     });
                 }
