@@ -48,7 +48,7 @@ public class ExcelReportBook : OfficeReportDocument
         // The factory must be set before Open, because the open settings are used while the
         // package loads. If no factory is given, the default builds a
         // SpreadsheetRelationshipErrorHandler for the document.
-        ReportOpenSettings.RelationshipErrorHandlerFactory = relationshipErrorHandlerFunc ?? ((Func<OpenXmlPackage, RelationshipErrorHandler>)((OpenXmlPackage o) => new SpreadsheetRelationshipErrorHandler((SpreadsheetDocument)o)));
+        ReportOpenSettings.RelationshipErrorHandlerFactory = relationshipErrorHandlerFunc ?? (o => new SpreadsheetRelationshipErrorHandler((SpreadsheetDocument)o));
         try
         {
             _document = SpreadsheetDocument.Open(path, isEditable, ReportOpenSettings);
@@ -57,9 +57,9 @@ public class ExcelReportBook : OfficeReportDocument
         {
             throw new OfficeReportException(Resources.Msg_Err_ReadTargetExcelFileFailed + " (" + path + ")\r\n" + ex.Message);
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            throw new OfficeReportException(Resources.Msg_Err_UnexpectedErrorOccurred + " (" + path + ")\r\n" + ex2.Message);
+            throw new OfficeReportException(Resources.Msg_Err_UnexpectedErrorOccurred + " (" + path + ")\r\n" + ex.Message);
         }
     }
 
@@ -77,7 +77,7 @@ public class ExcelReportBook : OfficeReportDocument
         // Rewinds the stream so the package is read from its start even if the caller has already
         // written to or read from it.
         ms.Position = 0L;
-        ReportOpenSettings.RelationshipErrorHandlerFactory = relationshipErrorHandlerFunc ?? ((Func<OpenXmlPackage, RelationshipErrorHandler>)((OpenXmlPackage o) => new SpreadsheetRelationshipErrorHandler((SpreadsheetDocument)o)));
+        ReportOpenSettings.RelationshipErrorHandlerFactory = relationshipErrorHandlerFunc ?? (o => new SpreadsheetRelationshipErrorHandler((SpreadsheetDocument)o));
         try
         {
             _document = SpreadsheetDocument.Open(ms, isEditable, ReportOpenSettings);
@@ -86,9 +86,9 @@ public class ExcelReportBook : OfficeReportDocument
         {
             throw new OfficeReportException(Resources.Msg_Err_ReadTargetExcelFileFailed + "\r\n" + ex.Message);
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            throw new OfficeReportException(Resources.Msg_Err_UnexpectedErrorOccurred + "\r\n" + ex2.Message);
+            throw new OfficeReportException(Resources.Msg_Err_UnexpectedErrorOccurred + "\r\n" + ex.Message);
         }
     }
 
@@ -110,7 +110,7 @@ public class ExcelReportBook : OfficeReportDocument
         // read into text.
         if (!string.IsNullOrEmpty(linkTarget) && HasDefinedName(linkTarget) && TryGetValueByDefinedName(linkTarget, ref text))
         {
-            property.LinkTarget = (StringValue)linkTarget;
+            property.LinkTarget = linkTarget;
         }
     }
 
@@ -125,7 +125,7 @@ public class ExcelReportBook : OfficeReportDocument
             }
             foreach (OpenXmlElement sheetView in worksheetPart.Worksheet.SheetViews)
             {
-                ((SheetView)sheetView).ShowGridLines = (BooleanValue)visible;
+                ((SheetView)sheetView).ShowGridLines = visible;
             }
         }
     }
@@ -134,7 +134,7 @@ public class ExcelReportBook : OfficeReportDocument
     {
         // Defaults are 0.25 for left and right and 0.38 for top and bottom, in inches as Open XML
         // page margins use. Note that the argument order is right, top, left, bottom.
-        OptimizePageMargins((DoubleValue)0.25, (DoubleValue)0.38, (DoubleValue)0.25, (DoubleValue)0.38);
+        OptimizePageMargins(0.25, 0.38, 0.25, 0.38);
     }
 
     public void OptimizePageMargins(DoubleValue right, DoubleValue top, DoubleValue left, DoubleValue bottom)
@@ -181,7 +181,7 @@ public class ExcelReportBook : OfficeReportDocument
         // IndexOf returns -1 when the sheet is not in this workbook. Convert.ToUInt32 then throws,
         // so the sheet must come from this workbook.
         int value = list.IndexOf(sheet);
-        workbookView.ActiveTab = (UInt32Value)Convert.ToUInt32(value);
+        workbookView.ActiveTab = Convert.ToUInt32(value);
         foreach (WorksheetPart worksheetPart in Document.WorkbookPart.WorksheetParts)
         {
             SheetView sheetView = worksheetPart.Worksheet.SheetViews?.Cast<SheetView>().FirstOrDefault();
@@ -191,11 +191,11 @@ public class ExcelReportBook : OfficeReportDocument
                 // selected. Every other tab is cleared, so exactly one tab ends up selected.
                 if (Document.WorkbookPart.GetIdOfPart(worksheetPart) == (string)sheet.Id)
                 {
-                    sheetView.TabSelected = (BooleanValue)true;
+                    sheetView.TabSelected = true;
                 }
                 else
                 {
-                    sheetView.TabSelected = (BooleanValue)false;
+                    sheetView.TabSelected = false;
                 }
             }
         }
@@ -204,7 +204,7 @@ public class ExcelReportBook : OfficeReportDocument
     public string GetSheetNameById(UInt32Value sheetId)
     {
         // Returns null both for a null id and for an id that matches no sheet.
-        if ((OpenXmlComparableSimpleValue<uint>)sheetId == (OpenXmlComparableSimpleValue<uint>)null)
+        if (sheetId == null)
         {
             return null;
         }
@@ -233,7 +233,7 @@ public class ExcelReportBook : OfficeReportDocument
             return null;
         }
         return (from DefinedName o in ExcelReportWorkbook.DefinedNames
-                where string.Compare(((OpenXmlComparableSimpleReference<string>)o.Name).Value, name, StringComparison.OrdinalIgnoreCase) == 0 && (OpenXmlComparableSimpleValue<uint>)o.LocalSheetId == (OpenXmlComparableSimpleValue<uint>)sheetId
+                where string.Compare(((OpenXmlComparableSimpleReference<string>)o.Name).Value, name, StringComparison.OrdinalIgnoreCase) == 0 && o.LocalSheetId == sheetId
                 select o).FirstOrDefault();
     }
 
@@ -340,14 +340,14 @@ public class ExcelReportBook : OfficeReportDocument
 
     public Sheet GetSheetById(UInt32Value sheetId)
     {
-        if ((OpenXmlComparableSimpleValue<uint>)sheetId == (OpenXmlComparableSimpleValue<uint>)null)
+        if (sheetId == null)
         {
             return null;
         }
         foreach (Sheet sheet in ExcelReportWorkbook.Sheets.Cast<Sheet>())
         {
             // Sheets are matched by the SheetId attribute, not by their position.
-            if (!((OpenXmlComparableSimpleValue<uint>)sheet.SheetId != (OpenXmlComparableSimpleValue<uint>)sheetId))
+            if (!(sheet.SheetId != sheetId))
             {
                 return sheet;
             }
@@ -369,16 +369,16 @@ public class ExcelReportBook : OfficeReportDocument
         if (localSheetIdDictionary == null)
         {
             localSheetIdDictionary = (_localSheetIdDictionary = new Dictionary<string, uint>());
-            uint num = 0u;
+            uint sheetPosition = 0u;
             foreach (Sheet item in ExcelReportWorkbook.Sheets.Cast<Sheet>())
             {
-                localSheetIdDictionary.Add(item.Name, num);
-                num++;
+                localSheetIdDictionary.Add(item.Name, sheetPosition);
+                sheetPosition++;
             }
         }
         if (localSheetIdDictionary.ContainsKey(name))
         {
-            return (UInt32Value)localSheetIdDictionary[name];
+            return localSheetIdDictionary[name];
         }
         return null;
     }
@@ -438,15 +438,15 @@ public class ExcelReportBook : OfficeReportDocument
                     Match match = CellAddressRegex.Match(text);
                     if (match.Success)
                     {
-                        string arg = match.Groups[1].Value;
-                        string text2 = match.Groups[2].Value;
+                        string sheetName = match.Groups[1].Value;
+                        string cellAddress = match.Groups[2].Value;
                         // '$' only marks an absolute reference and plays no part in the cell
                         // lookup, so "$B$3" becomes "B3".
-                        text2 = text2.Replace("$", string.Empty);
-                        ExcelReportSheet excelReportSheet = GetExcelReportSheet(arg);
+                        cellAddress = cellAddress.Replace("$", string.Empty);
+                        ExcelReportSheet excelReportSheet = GetExcelReportSheet(sheetName);
                         if (excelReportSheet != null)
                         {
-                            value = excelReportSheet.GetCellValue(text2);
+                            value = excelReportSheet.GetCellValue(cellAddress);
                             // A match counts as found only when the sheet exists. Otherwise the
                             // loop goes on to any later name that matches.
                             return true;
@@ -518,7 +518,7 @@ public class ExcelReportBook : OfficeReportDocument
             if (!string.IsNullOrEmpty(sheetName))
             {
                 val = GetLocalSheetIdByName(sheetName);
-                if ((OpenXmlComparableSimpleValue<uint>)val == (OpenXmlComparableSimpleValue<uint>)null)
+                if (val == null)
                 {
                     // A sheet name in the config that matches no sheet stops the whole update.
                     // Names handled earlier in the loop stay changed.
@@ -537,12 +537,12 @@ public class ExcelReportBook : OfficeReportDocument
             }
             definedName = new DefinedName
             {
-                Name = (StringValue)name,
+                Name = name,
                 Text = text
             };
             // LocalSheetId is left unset for names that have no sheet, which makes them
             // workbook-wide.
-            if ((OpenXmlComparableSimpleValue<uint>)val != (OpenXmlComparableSimpleValue<uint>)null)
+            if (val != null)
             {
                 definedName.LocalSheetId = val;
             }

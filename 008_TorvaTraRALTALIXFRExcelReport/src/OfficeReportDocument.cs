@@ -372,9 +372,9 @@ namespace TorvaTra.RALTALIX.FRExcelReport
                     writer.WriteStartElement(null, properties.LocalName, properties.NamespaceUri);
                     if (customNamespaces.Any())
                     {
-                        foreach (var linkTargetNamespace in customNamespaces)
+                        foreach (var customNamespace in customNamespaces)
                         {
-                            writer.WriteAttributeString("xmlns", linkTargetNamespace.Key, null, linkTargetNamespace.Value);
+                            writer.WriteAttributeString("xmlns", customNamespace.Key, null, customNamespace.Value);
                         }
                     }
                     var defaultNamespacePrefix = properties.Prefix;

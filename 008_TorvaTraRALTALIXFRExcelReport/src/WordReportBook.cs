@@ -45,8 +45,8 @@ namespace TorvaTra.RALTALIX.FRExcelReport
             }
             foreach(var kv in _errors)
             {
-                var type = kv.Key;
-                var part = _package.GetAllParts().FirstOrDefault(p => string.Equals(p.Uri.ToString(), type?.ToString(), StringComparison.OrdinalIgnoreCase));
+                var partUri = kv.Key;
+                var part = _package.GetAllParts().FirstOrDefault(p => string.Equals(p.Uri.ToString(), partUri, StringComparison.OrdinalIgnoreCase));
                 if (part == null)
                 {
                     continue;
