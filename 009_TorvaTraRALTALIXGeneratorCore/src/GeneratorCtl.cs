@@ -28,9 +28,9 @@ namespace TorvaTra.RALTALIX.Generator.Core
         /// </summary>
         private const string ResultJsonFileName = "raltalix_result.json";
         /// <summary>
-        /// Compare xml file name.
+        /// Collected data xml file name; this is the file compared with the base.
         /// </summary>
-        private const string CompareXmlFile = "raltalix_data.xml";
+        private const string DataXmlFileName = "raltalix_data.xml";
         /// <summary>
         /// Version json file name.
         /// </summary>
@@ -156,23 +156,23 @@ namespace TorvaTra.RALTALIX.Generator.Core
                 ValidateMatchDesign(Path.Combine(folder, ResultJsonFileName), dstr);
 
                 // compare
-                var cmpf = this._param.BaseFile;
+                var baseFile = this._param.BaseFile;
                 if (this._param.IsCompare)
                 {
                     string bpt = null;
 
-                    if (!string.IsNullOrEmpty(cmpf))
+                    if (!string.IsNullOrEmpty(baseFile))
                     {
-                        bfld = CreateFolder(Path.Combine(this._temp, Path.GetFileNameWithoutExtension(cmpf)));
-                        this.DecompressZipFile(cmpf, bfld, cancellationToken);
-                        this.WriteProgress(Resources.MsgInfoDecompressedBaseFile + " (" + cmpf + ")");
+                        bfld = CreateFolder(Path.Combine(this._temp, Path.GetFileNameWithoutExtension(baseFile)));
+                        this.DecompressZipFile(baseFile, bfld, cancellationToken);
+                        this.WriteProgress(Resources.MsgInfoDecompressedBaseFile + " (" + baseFile + ")");
                         ValidateMatchDesign(Path.Combine(bfld, ResultJsonFileName), dstr);
-                        bpt = Path.Combine(bfld, CompareXmlFile);
+                        bpt = Path.Combine(bfld, DataXmlFileName);
                     }
                     
                     // The compare output is written inside the unpacked data folder, so it is
                     // deleted along with that folder.
-                    var cbody = Path.Combine(folder, CompareXmlFile);
+                    var cbody = Path.Combine(folder, DataXmlFileName);
                     var outFile = Path.Combine(folder, "compare.xml");
                     this.CreateCompare(bpt, cbody, outFile, cancellationToken);
                     this.WriteProgress(Resources.MsgInfoCompared);
@@ -213,7 +213,7 @@ namespace TorvaTra.RALTALIX.Generator.Core
             var list = new List<string>();
             var success = true;
             var invalidChars = Path.GetInvalidPathChars();
-            bool f(string msg, Func<bool> func)
+            bool check(string msg, Func<bool> func)
             {
                 if (func())
                 {
@@ -226,42 +226,42 @@ namespace TorvaTra.RALTALIX.Generator.Core
             }
 
             // An empty path passes this check, so the output file may be left unset.
-            bool f2(string path, string msg)
+            bool checkValidPathChars(string path, string msg)
             {
                 if (string.IsNullOrEmpty(path))
                 {
                     return true;
                 }
 
-                return f(msg, () => path.IndexOfAny(invalidChars) < 0);
+                return check(msg, () => path.IndexOfAny(invalidChars) < 0);
             }
 
-            bool f3(string path, string msg)
+            bool checkFileExists(string path, string msg)
             {
-                return f(msg, () => File.Exists(path));
+                return check(msg, () => File.Exists(path));
             }
 
-            bool f4(string path, string msg)
+            bool checkNotEmpty(string path, string msg)
             {
-                return f(msg, () => !string.IsNullOrEmpty(path));
+                return check(msg, () => !string.IsNullOrEmpty(path));
             }
 
             var zpf = this._param.ZipFile;
-            if (f4(zpf, Resources.MsgErrorEmptySourceFile))
+            if (checkNotEmpty(zpf, Resources.MsgErrorEmptySourceFile))
             {
-                f3(zpf, Resources.MsgErrorInvalidSourceFile);
+                checkFileExists(zpf, Resources.MsgErrorInvalidSourceFile);
             }
 
             if (!string.IsNullOrEmpty(this._param.OptionFile))
             {
-                f3(this._param.OptionFile, string.Format(CultureInfo.CurrentCulture, Resources.MsgErrorInvalidOptionFile, this._config.OptionFileLabelInMessage));
+                checkFileExists(this._param.OptionFile, string.Format(CultureInfo.CurrentCulture, Resources.MsgErrorInvalidOptionFile, this._config.OptionFileLabelInMessage));
             }
 
             var designFile = this._param.DesignFile;
-            if (f4(designFile, Resources.MsgErrorEmptyDesignFile))
+            if (checkNotEmpty(designFile, Resources.MsgErrorEmptyDesignFile))
             {
                 // The design file is accepted as given, or with ".json" or ".frx" appended.
-                f(Resources.MsgErrorInvalidDesignFile + "(" + designFile + ")", () =>
+                check(Resources.MsgErrorInvalidDesignFile + "(" + designFile + ")", () =>
                 {
                     if (File.Exists(designFile))
                     {
@@ -284,16 +284,16 @@ namespace TorvaTra.RALTALIX.Generator.Core
 
             if (this._param.IsCompare)
             {
-                var cmpf = this._param.BaseFile;
-                if (f4(cmpf, Resources.MsgErrorBaseFileIsNullOrEmpty))
+                var baseFile = this._param.BaseFile;
+                if (checkNotEmpty(baseFile, Resources.MsgErrorBaseFileIsNullOrEmpty))
                 {
-                    f3(cmpf, Resources.MsgErrorBaseFileNotFound);
+                    checkFileExists(baseFile, Resources.MsgErrorBaseFileNotFound);
                 }
             }
 
-            f(string.Format(CultureInfo.CurrentCulture, Resources.MsgErrorInvalidReportType, this._config.ReportTypeInMessage), () => this._param.ValidateSetExportTypeFromStrExportType());
+            check(string.Format(CultureInfo.CurrentCulture, Resources.MsgErrorInvalidReportType, this._config.ReportTypeInMessage), () => this._param.ValidateSetExportTypeFromStrExportType());
 
-            f2(this._param.OutFile, Resources.MsgErrorInvalidOutputFile);
+            checkValidPathChars(this._param.OutFile, Resources.MsgErrorInvalidOutputFile);
 
             if (success)
             {
