@@ -37,7 +37,7 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
 	{
 		private const string FRParameterKeyUserName = "GlobalParam_UserName";
 		private const string FRParameterKeyOrganization = "GlobalParam_Organization";
-		private const string WaitRepeteString = " .";
+		private const string WaitRepeatString = " .";
 
 		private static readonly string SelectDlgDefaultDir = AssemblyMng.Entry.LocationDir;
 
@@ -356,13 +356,13 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
 			ComboExportType.ItemsSource			= exportTypes.OrderBy(o => o.Order);
 			ComboExportType.SelectedIndex		= 0;
 
-			var defaultTypes					= ComboExportType.Items.OfType<ExportType>().Where(o => o.Default == true).FirstOrDefault();
+			var defaultType						= ComboExportType.Items.OfType<ExportType>().Where(o => o.Default == true).FirstOrDefault();
 
-			if( defaultTypes == null ) {
+			if( defaultType == null ) {
 				return;
 			}
 
-			ComboExportType.SelectedIndex		= ComboExportType.Items.IndexOf(defaultTypes);
+			ComboExportType.SelectedIndex		= ComboExportType.Items.IndexOf(defaultType);
 		}
 
 		private void SetOptionFile(GeneratorConfig config)
@@ -465,12 +465,12 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
 								// Delay(-1) waits without limit, so with no positive Timeout only
 								// completion or cancellation ends the wait. Cancelling ctoken also
 								// ends the delay, which is how the cancel button gets here.
-								var task2					= await Task.WhenAny(task, Task.Delay(timeout, ctoken)).ConfigureAwait(false);
+								var firstFinished			= await Task.WhenAny(task, Task.Delay(timeout, ctoken)).ConfigureAwait(false);
 
 								// The delay finished first, through timeout or cancel. A timeout
 								// triggers cancellation itself and reports the timeout message. A
 								// user cancel reports that cancellation is in progress.
-								if( task != task2 ) {
+								if( task != firstFinished ) {
 									var mes				= Properties.Resources.MsgInfoBeginCancelForTimeout;
 
 									if( ctoken.IsCancellationRequested ) {
@@ -615,7 +615,7 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
 					_textProgressLastInLine.Text	= string.Empty;
 					_timerElapsedCount				= 0;
 				}
-				_textProgressLastInLine.Text		+= WaitRepeteString;
+				_textProgressLastInLine.Text		+= WaitRepeatString;
 				TextProgress.ScrollToEnd();
 				_timerElapsedCount++;
 			}));

@@ -36,11 +36,11 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
         private void SetLicenseAgreement()
         {
             // Replaces the whole document content with the RTF stream.
-            TextRange ragne;
-            ragne = new TextRange(TextLicenseAgreement.Document.ContentStart, TextLicenseAgreement.Document.ContentEnd);
+            TextRange range;
+            range = new TextRange(TextLicenseAgreement.Document.ContentStart, TextLicenseAgreement.Document.ContentEnd);
             using (var stream = AssemblyMng.GetLicenceAgreementStream())
             {
-                ragne.Load(stream, DataFormats.Rtf);
+                range.Load(stream, DataFormats.Rtf);
             }
             // Runs after loading, because the loaded RTF creates new blocks whose line height
             // would otherwise come from the file.

@@ -44,7 +44,7 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
             Loaded += async (sender, e) =>
             {
                 DescriptionProgress.Text = InitializeDescriptionText;
-                this.RefresStartedControl();
+                this.RefreshStartedControl();
 
                 try
                 {
@@ -78,20 +78,20 @@ namespace TorvaTra.RALTALIX.Generator.Desktop
                 }
                 // Reached on success and on non-cancel failure; the user must press OK to dismiss,
                 // and IsFailed tells the caller which case it was.
-                this.RefresCompletedControl();
+                this.RefreshCompletedControl();
                 // Set last, so a close attempted while the work is still running sees false.
                 this.IsCompleted = true;
                 return;
             };
         }
 
-        private void RefresCompletedControl()
+        private void RefreshCompletedControl()
         {
             this.BtnOK.IsEnabled = true;
             this.MarqueeProgressBar.IsIndeterminate = false;
         }
 
-        private void RefresStartedControl()
+        private void RefreshStartedControl()
         {
             this.BtnOK.IsEnabled = false;
             this.MarqueeProgressBar.IsIndeterminate = true;
