@@ -105,17 +105,17 @@ namespace TorvaTra.RALTALIXReportLib
         {
             // Only an index closing a segment counts, so "a(1)/b(12)" gives "12" and "a(1)b" gives
             // null.
-            MatchCollection rs = Regex.Matches(xpath, @"\(([0-9]+)\)(?:\/|$)");
-            if (rs == null || rs.Count == 0)
+            MatchCollection matches = Regex.Matches(xpath, @"\(([0-9]+)\)(?:\/|$)");
+            if (matches == null || matches.Count == 0)
             {
                 return null;
             }
 
             //最後の要素を取得
-            Match rs2 = rs[rs.Count - 1];
-            if (rs2.Success)
+            Match lastMatch = matches[matches.Count - 1];
+            if (lastMatch.Success)
             {
-                return rs2.Groups[1].Value;
+                return lastMatch.Groups[1].Value;
             }
 
             return null;

@@ -202,9 +202,9 @@ namespace TorvaTra.RALTALIXReportLib
             return method(source);
         }
 
-        string GetDisplayValueFromMethod(string className, string MethodName, string source)
+        string GetDisplayValueFromMethod(string className, string methodName, string source)
         {
-            if (string.IsNullOrEmpty(className) || string.IsNullOrEmpty(MethodName))
+            if (string.IsNullOrEmpty(className) || string.IsNullOrEmpty(methodName))
             {
                 return source;
             }
@@ -212,7 +212,7 @@ namespace TorvaTra.RALTALIXReportLib
             {
                 return source;
             }
-            if (!subDictionary.TryGetValue(MethodName, out var method))
+            if (!subDictionary.TryGetValue(methodName, out var method))
             {
                 return source;
             }
@@ -300,7 +300,7 @@ namespace TorvaTra.RALTALIXReportLib
                      ));
                 }
             }
-            var defaultBody = Expression.Assign(result, source) as Expression;
+            Expression defaultBody = Expression.Assign(result, source);
             var defaultItem = items.FirstOrDefault(o => o.IsDefault == 1);
             if (defaultItem != null)
             {
@@ -432,18 +432,18 @@ namespace TorvaTra.RALTALIXReportLib
                 return null;
             }
             ParameterExpression sourceValue = Expression.Parameter(typeof(string), "source");
-            Expression[] paramts = new Expression[1 + (staticParameters != null ? staticParameters.Length : 0)];
-            paramts[0] = sourceValue;
+            Expression[] arguments = new Expression[1 + (staticParameters != null ? staticParameters.Length : 0)];
+            arguments[0] = sourceValue;
             if (staticParameters != null)
             {
                 for (var i = 0; staticParameters.Length > i; i++)
                 {
                     // The constant takes the runtime type of the value, string, matching the
                     // resolved parameter types.
-                    paramts[i + 1] = Expression.Constant(staticParameters[i]);
+                    arguments[i + 1] = Expression.Constant(staticParameters[i]);
                 }
             }
-            return Expression.Lambda<Func<string, string>>(Expression.Call(methodInfo, paramts), sourceValue).Compile();
+            return Expression.Lambda<Func<string, string>>(Expression.Call(methodInfo, arguments), sourceValue).Compile();
         }
 
         #region IDisposable Support

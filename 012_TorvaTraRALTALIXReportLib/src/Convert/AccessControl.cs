@@ -329,7 +329,7 @@ namespace TorvaTra.RALTALIXReportLib.Convert
                     // The generic bits are kept alongside the expansion; FileSystemRights parses
                     // the result as a long, so unknown high bits pass through without affecting
                     // the tests.
-                    right = ((long)value | (long)rights).ToString(CultureInfo.CurrentCulture);
+                    right = (value | (long)rights).ToString(CultureInfo.CurrentCulture);
                 }
                 else
                 {

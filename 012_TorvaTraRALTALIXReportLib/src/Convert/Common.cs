@@ -205,17 +205,17 @@ namespace TorvaTra.RALTALIXReportLib.Convert
         /// <summary>
         /// 分の単位(ms)
         /// </summary>
-        private static readonly long ScaleMinutes = (long)1000 * 60;
+        private static readonly long ScaleMinutes = ScaleSeconds * 60;
 
         /// <summary>
         /// 時間の単位(ms)
         /// </summary>
-        private static readonly long ScaleHour = (long)ScaleMinutes * 60;
+        private static readonly long ScaleHour = ScaleMinutes * 60;
 
         /// <summary>
         /// 日の単位(ms)
         /// </summary>
-        private static readonly long ScaleDay = (long)ScaleHour * 24;
+        private static readonly long ScaleDay = ScaleHour * 24;
 
         /// <summary>
         /// ms を minutes に変換する

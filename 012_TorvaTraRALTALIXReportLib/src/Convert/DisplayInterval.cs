@@ -154,17 +154,17 @@ namespace TorvaTra.RALTALIXReportLib.Convert
         /// <returns>System.String.</returns>
         public static string ToJPString(this TimeSpan timeSpan, IntervalType type)
         {
-            IntervalType local = type;
+            IntervalType effectiveType = type;
 
             string result = null;
 
             // None lets the span pick its own unit, the largest one that divides it evenly.
-            if (local == IntervalType.None)
+            if (effectiveType == IntervalType.None)
             {
-                local = OptimizeIntervalType(timeSpan);
+                effectiveType = OptimizeIntervalType(timeSpan);
             }
 
-            switch (local)
+            switch (effectiveType)
             {
                 case IntervalType.Days:
                     // Totals are doubles, so a span not a whole number of days prints a fraction,

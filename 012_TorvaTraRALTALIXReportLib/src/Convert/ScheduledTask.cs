@@ -53,12 +53,12 @@ namespace TorvaTra.RALTALIXReportLib.Convert
 
             void AddTimeSpan(string source, string pattern, Func<double, TimeSpan> func)
             {
-                Match matchDay = Regex.Match(source, pattern, RegexOptions.IgnoreCase);
-                if (matchDay.Success)
+                Match match = Regex.Match(source, pattern, RegexOptions.IgnoreCase);
+                if (match.Success)
                 {
                     // The group holds digits only, so parsing does not depend on the culture's
                     // decimal separator.
-                    var num = double.Parse(matchDay.Groups[1].Value);
+                    var num = double.Parse(match.Groups[1].Value);
                     span += func(num);
                     // This records that at least one unit was found, even if its value is 0, so
                     // "PT0S" counts as a parsed value and is not returned as-is.
@@ -149,9 +149,9 @@ namespace TorvaTra.RALTALIXReportLib.Convert
         private static string DisplayDayInterval(string day, string zeroValue){
 
             int result = 0;
-            string pattan = "^P([0-9]+)D$";
+            string pattern = "^P([0-9]+)D$";
             // Upper-casing lets lower-case forms such as "p2d" match the upper-case pattern.
-            MatchCollection dayMatches = Regex.Matches(day.ToUpper(CultureInfo.CurrentCulture), pattan);
+            MatchCollection dayMatches = Regex.Matches(day.ToUpper(CultureInfo.CurrentCulture), pattern);
 
             if (dayMatches == null || dayMatches.Count == 0)
             {
@@ -178,47 +178,47 @@ namespace TorvaTra.RALTALIXReportLib.Convert
         /// <summary>
         /// 日付の時間を時間単位の文字列に置換する
         /// </summary>
-        private static string DisplayTimeInterval(string time, string zeroValue, bool allowModfUnit){
+        private static string DisplayTimeInterval(string time, string zeroValue, bool allowModifyUnit){
 
             int result = 0;
             string unit = null;
             // Only a single hour, minute or second unit after "PT" is accepted here. Combined
             // units are left for the caller to return unchanged.
-            string pattan = @"^PT([0-9]+)([H|M|S])$";
-            MatchCollection dayMatches = Regex.Matches(time.ToUpper(CultureInfo.CurrentCulture), pattan);
+            string pattern = @"^PT([0-9]+)([H|M|S])$";
+            MatchCollection timeMatches = Regex.Matches(time.ToUpper(CultureInfo.CurrentCulture), pattern);
 
-            if (dayMatches == null || dayMatches.Count == 0)
+            if (timeMatches == null || timeMatches.Count == 0)
             {
                 return time;
             }
 
-            if (dayMatches[0].Groups.Count != 3)
+            if (timeMatches[0].Groups.Count != 3)
             {
                 return time;
             }
 
-            result = int.Parse(dayMatches[0].Groups[1].Value, CultureInfo.CurrentCulture);
+            result = int.Parse(timeMatches[0].Groups[1].Value, CultureInfo.CurrentCulture);
 
             if (result == 0 && zeroValue != null)
             {
                 return zeroValue;
             }
 
-            unit = dayMatches[0].Groups[2].Value;
-            return ModifyUnit(result, unit, allowModfUnit);
+            unit = timeMatches[0].Groups[2].Value;
+            return ModifyUnit(result, unit, allowModifyUnit);
         }
 
         /// <summary>
         /// 単位を修正する
         /// </summary>
-        private static string ModifyUnit(int num, string unit, bool allowModfUnit){
+        private static string ModifyUnit(int num, string unit, bool allowModifyUnit){
 
             string result = null;
             // A zero count is never promoted to a larger unit, so "PT0H" stays "0 時間" instead of
             // becoming "0 日間".
             if (num == 0)
             {
-                allowModfUnit = false;
+                allowModifyUnit = false;
             }
 
             switch (unit.ToUpper(CultureInfo.CurrentCulture))
@@ -231,7 +231,7 @@ namespace TorvaTra.RALTALIXReportLib.Convert
 
                     // Hours are promoted to days only when they divide evenly. For example, 48
                     // becomes "2 日間" and 36 stays "36 時間".
-                    if (allowModfUnit == false || num % 24 != 0)
+                    if (allowModifyUnit == false || num % 24 != 0)
                     {
                         break;
                     }
@@ -241,7 +241,7 @@ namespace TorvaTra.RALTALIXReportLib.Convert
                 case "M":
                     result = string.Format(CultureInfo.CurrentCulture, "{0} 分間", num);
 
-                    if (allowModfUnit == false || num % 60 != 0)
+                    if (allowModifyUnit == false || num % 60 != 0)
                     {
                         break;
                     }
@@ -255,7 +255,7 @@ namespace TorvaTra.RALTALIXReportLib.Convert
 
                     // For example, 7200 seconds becomes 120 minutes and then "2 時間", while 90
                     // seconds stays "90 秒間".
-                    if (allowModfUnit && num % 60 == 0)
+                    if (allowModifyUnit && num % 60 == 0)
                     {
                         result = ModifyUnit((num / 60), "M", true);
                     }

@@ -151,17 +151,15 @@ namespace TorvaTra.RALTALIXReportLib.Convert
         /// <returns>表示用の形式に変換された値</returns>
         public static string ConvertRequestFilteringAllowed(string value)
         {
-            string convertValue = value;
-
-            if (string.IsNullOrEmpty(convertValue))
+            if (string.IsNullOrEmpty(value))
             {
-                return convertValue;
+                return value;
             }
 
             // Only boolean text is translated; anything else is returned unchanged.
             if (!bool.TryParse(value, out bool ret))
             {
-                return convertValue;
+                return value;
             }
 
             if (ret)
@@ -324,22 +322,20 @@ namespace TorvaTra.RALTALIXReportLib.Convert
         /// <returns>表示用の形式に変換された値</returns>
         public static string ConvertLoggingRolloverMethod(string value)
         {
-            string convertValue = value;
-
-            if (string.IsNullOrEmpty(convertValue))
+            if (string.IsNullOrEmpty(value))
             {
-                return convertValue;
+                return value;
             }
 
             // None is checked first so it never reaches the schedule mapping.
-            if (string.Compare(convertValue, "None", System.StringComparison.OrdinalIgnoreCase) == 0)
+            if (string.Compare(value, "None", System.StringComparison.OrdinalIgnoreCase) == 0)
             {
                 return "新しいログ ファイルを作成しない";
             }
 
             // Example: "MaxSize 1048576" gives ファイルの最大サイズ [ 1048576 バイト ]; only leading digits are
             // kept.
-            Match m = LoggingRolloverMaxSizeRegex.Match(convertValue);
+            Match m = LoggingRolloverMaxSizeRegex.Match(value);
             if (m.Success)
             {
                 return "ファイルの最大サイズ [ " + m.Groups[1].Value + " バイト ]";
@@ -347,7 +343,7 @@ namespace TorvaTra.RALTALIXReportLib.Convert
 
             // Any other value is assumed to be a schedule name and wrapped in brackets, even when
             // it is not one.
-            return "スケジュール [ " + ConvertLoggingRolloverSchedule(convertValue) + " ]";
+            return "スケジュール [ " + ConvertLoggingRolloverSchedule(value) + " ]";
         }
 
         /// <summary>
