@@ -102,7 +102,7 @@ namespace TorvaTra.RALTALIX
             // and typed local variables cast from them. This is why the compiled action's
             // signature is Action<object, DirectXmlBase>.
             Expression fromInstanceExpression = CreateFromInstanceExpression(trgType, ref builder);
-            Expression toInstaceExpression = CreateThisInstanceExpression(ref builder);
+            Expression toInstanceExpression = CreateThisInstanceExpression(ref builder);
 
             Type type = GetType();
 
@@ -114,24 +114,24 @@ namespace TorvaTra.RALTALIX
                     continue;
                 }
 
-                CreateSetPropertyAction(fromInstanceExpression, toInstaceExpression, propertyInfo, ref builder);
+                CreateSetPropertyAction(fromInstanceExpression, toInstanceExpression, propertyInfo, ref builder);
             }
 
             return builder.Compile<Action<object, DirectXmlBase>>();
         }
 
         /// <param name="fromInstanceExpression"></param>
-        /// <param name="toInstaceExpression"></param>
+        /// <param name="toInstanceExpression"></param>
         /// <param name="propertyInfo"></param>
         /// <param name="builder"></param>
-        protected virtual void CreateSetPropertyAction(Expression fromInstanceExpression, Expression toInstaceExpression, PropertyInfo propertyInfo, ref DirectXmlExpressionBuilder builder)
+        protected virtual void CreateSetPropertyAction(Expression fromInstanceExpression, Expression toInstanceExpression, PropertyInfo propertyInfo, ref DirectXmlExpressionBuilder builder)
         {
             if (builder == null)
             {
                 builder = new DirectXmlExpressionBuilder();
             }
 
-            if (propertyInfo == null || fromInstanceExpression == null || toInstaceExpression == null)
+            if (propertyInfo == null || fromInstanceExpression == null || toInstanceExpression == null)
             {
                 return;
             }
@@ -148,7 +148,7 @@ namespace TorvaTra.RALTALIX
                 return;
             }
 
-            string orginalChildName = attr.ChildSourceName;
+            string originalChildName = attr.ChildSourceName;
             string setMethod = attr.SetMethod;
             string convertMethod = attr.ConvertMethod;
             Type convertMethodClass = attr.ConvertMethodClass;
@@ -156,27 +156,27 @@ namespace TorvaTra.RALTALIX
             //from instance or child actual value.
             Expression propertyValueExpression = CreatePropertyValueExpression(fromInstanceExpression, name, ref builder);
 
-            if (!string.IsNullOrEmpty(orginalChildName))
+            if (!string.IsNullOrEmpty(originalChildName))
             {
                 // The child name is looked up on the value type found by the first lookup. When
                 // that value is typed object, it resolves at run time by reflection.
-                propertyValueExpression = CreateChildPropertyValueExpression(propertyValueExpression, orginalChildName, ref builder);
+                propertyValueExpression = CreateChildPropertyValueExpression(propertyValueExpression, originalChildName, ref builder);
             }
 
-            MemberExpression toProperty = Expression.Property(toInstaceExpression, propertyInfo);
+            MemberExpression toProperty = Expression.Property(toInstanceExpression, propertyInfo);
 
             //property's setting method. not need more procedure.
             if (!string.IsNullOrEmpty(setMethod))
             {
                 //mapping method
-                CreateSetMethodExpression(toInstaceExpression, propertyValueExpression, setMethod, ref builder);
+                CreateSetMethodExpression(toInstanceExpression, propertyValueExpression, setMethod, ref builder);
                 return;
             }
 
             // property's function name is specified. convert to expected type.
             if (!string.IsNullOrEmpty(convertMethod))
             {
-                CreateConvertAndAssignExpression(toInstaceExpression,
+                CreateConvertAndAssignExpression(toInstanceExpression,
                                                  toProperty,
                                                  propertyValueExpression,
                                                  convertMethodClass,
@@ -203,8 +203,7 @@ namespace TorvaTra.RALTALIX
             }
 
             ParameterExpression p = builder.CreateParameter(typeof(object), "pfrom");
-            ParameterExpression v = builder.CreateVariable(type, p, "from");
-            return v;
+            return builder.CreateVariable(type, p, "from");
         }
 
         protected virtual Expression CreateThisInstanceExpression(ref DirectXmlExpressionBuilder builder)
@@ -215,8 +214,7 @@ namespace TorvaTra.RALTALIX
             }
 
             ParameterExpression p = builder.CreateParameter(typeof(DirectXmlBase), "pto");
-            ParameterExpression v = builder.CreateVariable(GetType(), p, "to");
-            return v;
+            return builder.CreateVariable(GetType(), p, "to");
         }
 
         protected virtual Expression CreatePropertyValueExpression(Expression fromInstanceExpression
@@ -244,11 +242,9 @@ namespace TorvaTra.RALTALIX
             {
                 // return the value of a object property expression(per the own real type of source).
 
-                MethodCallExpression valExpress = Expression.Call(GetType().GetMethod(nameof(GetObjectPropertyValue), BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy)
+                return Expression.Call(GetType().GetMethod(nameof(GetObjectPropertyValue), BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy)
                                                                         , fromInstanceExpression
                                                                         , Expression.Constant(propertyName));
-
-                return valExpress;
             }
 
 
@@ -425,19 +421,19 @@ namespace TorvaTra.RALTALIX
 
         protected IEnumerable<DirectXmlPropertyInfo> GetXmlElementProperties()
         {
-            string type = GetType().Name;
+            string typeName = GetType().Name;
 
 
             // An empty sequence results until some instance has been constructed or the metadata
             // was otherwise added.
-            if (!string.IsNullOrEmpty(type) && DirectXmlPropertyInfosDictionary != null)
+            if (!string.IsNullOrEmpty(typeName) && DirectXmlPropertyInfosDictionary != null)
             {
-                if (!DirectXmlPropertyInfosDictionary.ContainsKey(type))
+                if (!DirectXmlPropertyInfosDictionary.ContainsKey(typeName))
                 {
                     yield break;
                 }
 
-                if (!(DirectXmlPropertyInfosDictionary[type] is List<DirectXmlPropertyInfo> infos))
+                if (!(DirectXmlPropertyInfosDictionary[typeName] is List<DirectXmlPropertyInfo> infos))
                 {
                     yield break;
                 }
@@ -579,20 +575,20 @@ namespace TorvaTra.RALTALIX
 
             DirectXmlBase data = this;
 
-            XmlDocument docFunc = parent as XmlDocument ?? parent.OwnerDocument;
-            XmlNode objFuncNode;
+            XmlDocument doc = parent as XmlDocument ?? parent.OwnerDocument;
+            XmlNode objectNode;
 
             // Without a root node, the properties are written straight into the parent.
             if (withoutDataRootNode)
             {
-                objFuncNode = parent;
+                objectNode = parent;
             }
             else// create data root node and append it to parent.
             {
                 string nodeName = CreateElementName(rootPrefix, rootBody, rootSuffix);
 
-                objFuncNode = docFunc.CreateElement(nodeName);
-                parent.AppendChild(objFuncNode);
+                objectNode = doc.CreateElement(nodeName);
+                parent.AppendChild(objectNode);
             }
 
 
@@ -624,15 +620,15 @@ namespace TorvaTra.RALTALIX
 
                 if (info.WithoutPropertyNameElement)
                 {
-                    propNode = objFuncNode;
+                    propNode = objectNode;
                 }
                 else
                 {
                     string propElementName = CreateElementName(preParam, propNodeName);
 
 
-                    propNode = docFunc.CreateElement(propElementName);
-                    objFuncNode.AppendChild(propNode);
+                    propNode = doc.CreateElement(propElementName);
+                    objectNode.AppendChild(propNode);
                 }
 
                 #endregion
@@ -676,18 +672,18 @@ namespace TorvaTra.RALTALIX
                             if (xbStr != null)
                             {
 
-                                XmlText xmlText = docFunc.CreateTextNode(xbStr.ToString());
+                                XmlText xmlText = doc.CreateTextNode(xbStr.ToString());
 
                                 // Each string is wrapped twice: an element named from prefix, body
                                 // and suffix, containing a Value element that holds the text.
-                                XmlElement valueElement = docFunc.CreateElement(ListValueElementName);
+                                XmlElement valueElement = doc.CreateElement(ListValueElementName);
                                 valueElement.AppendChild(xmlText);
 
                                 //For list element, the prefix and suffix is same with parent node.
                                 string finalNodeName = DirectXmlBase.CreateElementName(pfx, bdy, sfx);
 
 
-                                XmlElement listChildNode = docFunc.CreateElement(finalNodeName);
+                                XmlElement listChildNode = doc.CreateElement(finalNodeName);
                                 listChildNode.AppendChild(valueElement);
                                 
 
@@ -713,7 +709,7 @@ namespace TorvaTra.RALTALIX
                         // An empty string produces an empty element rather than no element.
                         if (!string.IsNullOrEmpty(valString))
                         {
-                            XmlText xmlText = docFunc.CreateTextNode(valString);
+                            XmlText xmlText = doc.CreateTextNode(valString);
                             propNode.AppendChild(xmlText);
                         }
                     }
@@ -791,13 +787,13 @@ namespace TorvaTra.RALTALIX
 
             // Any non-collection source, including a single enumerable that is not an ICollection,
             // is wrapped as a one-item list rather than iterated.
-            if (!(source is ICollection collecion))
+            if (!(source is ICollection collection))
             {
                 result.Add(func(source));
                 return result.AsReadOnly();
             }
 
-            foreach (object item in collecion)
+            foreach (object item in collection)
             {
                 result.Add(func(item));
             }
@@ -810,7 +806,7 @@ namespace TorvaTra.RALTALIX
             IOrderedEnumerable<KeyValuePair<PropertyInfo, DirectXmlPropertyAttribute>> props = type.GetProperties()
                                 .Select(o => new KeyValuePair<PropertyInfo, DirectXmlPropertyAttribute>(o, AttributeUtil.GetDirectXmlPropertyAttribute(o)))
                                 .Where(pair => (pair.Value != null) && (pair.Value.Asc > 0 || pair.Value.Desc > 0))
-                                .OrderBy(pair => pair.Value.Asc > 0 ? (int)pair.Value.Asc : (int)pair.Value.Desc);
+                                .OrderBy(pair => pair.Value.Asc > 0 ? pair.Value.Asc : pair.Value.Desc);
 
             Func<T, object> CreateKeySelector(PropertyInfo propertyInfo)
             {
@@ -868,13 +864,13 @@ namespace TorvaTra.RALTALIX
                 return result.AsReadOnly();
             }
 
-            if (!(source is ICollection collecion))
+            if (!(source is ICollection collection))
             {
                 result.Add(source.ToString());
                 return result.AsReadOnly();
             }
 
-            foreach (object item in collecion)
+            foreach (object item in collection)
             {
                 // Null items are not skipped here, so a null element in the collection throws on
                 // ToString.

@@ -104,8 +104,7 @@ namespace TorvaTra.RALTALIX
         /// </summary>
         public System.Linq.Expressions.ParameterExpression CreateVariable(Type type, System.Linq.Expressions.Expression valueExpression, string name = null)
         {
-            Type valueType = type;
-            var exp = CreateVariable(valueType, name);
+            var exp = CreateVariable(type, name);
             if(valueExpression == null || valueExpression.Type == null )
             {
                 this.AppendAssign(exp, System.Linq.Expressions.Expression.Constant(null, exp.Type));
@@ -155,15 +154,15 @@ namespace TorvaTra.RALTALIX
                 if (elementType == null) return;
                 loopVariableExpression = System.Linq.Expressions.Expression.Parameter(elementType, "loopVar");
             }
-            var elementTye = loopVariableExpression.Type;
-            var varIEnumerateType = typeof(IEnumerable<>).MakeGenericType(elementTye);
-            var varIEnumerator = typeof(IEnumerator<>).MakeGenericType(elementTye);
+            var loopElementType = loopVariableExpression.Type;
+            var varIEnumerateType = typeof(IEnumerable<>).MakeGenericType(loopElementType);
+            var varIEnumerator = typeof(IEnumerator<>).MakeGenericType(loopElementType);
             // The enumerator is kept in a block variable so that MoveNext and Current act on the
             // same instance on every pass.
             var enumeratorVariable = CreateVariable(varIEnumerator,
                 System.Linq.Expressions.Expression.Call(collectionExpression, varIEnumerateType.GetMethod("GetEnumerator")));
             var moveNextCall = System.Linq.Expressions.Expression.Call(enumeratorVariable, MethodInfoMoveNext);
-            var fe = System.Linq.Expressions.Expression.Label("LoopBreak");
+            var breakLabel = System.Linq.Expressions.Expression.Label("LoopBreak");
             var loop = System.Linq.Expressions.Expression.Loop(
                     System.Linq.Expressions.Expression.IfThenElse(
                         System.Linq.Expressions.Expression.Equal(moveNextCall, System.Linq.Expressions.Expression.Constant(true)),
@@ -171,8 +170,8 @@ namespace TorvaTra.RALTALIX
                                 System.Linq.Expressions.Expression.Assign(loopVariableExpression, System.Linq.Expressions.Expression.Property(enumeratorVariable, "Current")),
                                 loopContentExpression    
                         }),
-                        System.Linq.Expressions.Expression.Break(fe)),
-                   fe);
+                        System.Linq.Expressions.Expression.Break(breakLabel)),
+                   breakLabel);
             AppendExpression(loop);
         }
         /// <summary>

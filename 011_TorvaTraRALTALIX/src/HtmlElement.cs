@@ -291,16 +291,16 @@ namespace TorvaTra.RALTALIX {
                     return;
                 }
                 // 有標籤
-                var index2 = crm.Index;
+                var tagIndex = crm.Index;
                 var matchTag = crm.Groups["tag"].Value;
                 var matchName = crm.Groups["name"].Value;
 
                 // 是否有文字
-                if (index2 > 0) {
-                    textLine += nl.Substring(0, index2);
+                if (tagIndex > 0) {
+                    textLine += nl.Substring(0, tagIndex);
                     // The Trim here drops whitespace between the text and the tag; the text keeps
                     // its own leading spaces but no trailing ones.
-                    nl = nl.Substring(index2).Trim();
+                    nl = nl.Substring(tagIndex).Trim();
                 }
 
                 // 為斷行

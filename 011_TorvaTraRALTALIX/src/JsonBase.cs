@@ -37,8 +37,8 @@ namespace TorvaTra.RALTALIX
                 // the copy holds every written byte.
                 using (var writer = JsonReaderWriterFactory.CreateJsonWriter(ms, _encoding, true, true))
                 {
-                    var sr = new DataContractJsonSerializer(GetType(), Settings);
-                    sr.WriteObject(writer, this);
+                    var serializer = new DataContractJsonSerializer(GetType(), Settings);
+                    serializer.WriteObject(writer, this);
 
                     writer.Flush();
                     return ms.ToArray();

@@ -176,8 +176,7 @@ namespace TorvaTra.RALTALIX
                 form = MsgFormWithoutPrefix;
             }
 
-            var line = string.Format(form, dateTime, prefix, msg);
-            return line;
+            return string.Format(form, dateTime, prefix, msg);
         }
     }
 }

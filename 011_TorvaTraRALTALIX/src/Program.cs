@@ -75,27 +75,27 @@ namespace TorvaTra.RALTALIX
             {
                 // OutputHelp returning true means help was printed. Exit 0 then, without
                 // collecting anything.
-                var commandLir = new CommandLineArgs(args);
+                var commandLineArgs = new CommandLineArgs(args);
 
-                if (commandLir.OutputHelp())
+                if (commandLineArgs.OutputHelp())
                 {
                     return 0;
                 }
 
-                if (!string.IsNullOrEmpty(commandLir.Out))
+                if (!string.IsNullOrEmpty(commandLineArgs.Out))
                 {
                     // GetFullPath resolves a relative path against the current directory, so a
                     // relative -Out still produces a rooted path here.
-                    outPath = Path.GetFullPath(commandLir.Out);
+                    outPath = Path.GetFullPath(commandLineArgs.Out);
                     if (!Path.IsPathRooted(outPath))
                     {
                         throw new ArgumentException(string.Format(Resources.Msg_Err_InvalidOutPath, outPath));
                     }
                 }
 
-                if (!string.IsNullOrEmpty(commandLir.Def))
+                if (!string.IsNullOrEmpty(commandLineArgs.Def))
                 {
-                    defPath = commandLir.Def;
+                    defPath = commandLineArgs.Def;
                     // Only an existing definition file is accepted. With no -Def, defPath stays
                     // empty and ReadConfig gets the empty string.
                     if (!File.Exists(defPath))
@@ -104,9 +104,9 @@ namespace TorvaTra.RALTALIX
                     }
                 }
 
-                if (!string.IsNullOrEmpty(commandLir.Log))
+                if (!string.IsNullOrEmpty(commandLineArgs.Log))
                 {
-                    logPath = Path.GetFullPath(commandLir.Log);
+                    logPath = Path.GetFullPath(commandLineArgs.Log);
                     if (!Path.IsPathRooted(logPath))
                     {
                         throw new ArgumentException(string.Format(Resources.Msg_Err_InvalidLogPath, logPath));
@@ -119,9 +119,9 @@ namespace TorvaTra.RALTALIX
 
                 // A missing or empty -Timeout keeps the default. A value that is not an integer is
                 // rejected. Zero and negative values pass unchecked.
-                if (!string.IsNullOrEmpty(commandLir.Timeout) && !int.TryParse(commandLir.Timeout, out timeout))
+                if (!string.IsNullOrEmpty(commandLineArgs.Timeout) && !int.TryParse(commandLineArgs.Timeout, out timeout))
                 {
-                    throw new ArgumentException(string.Format(Resources.Msg_Err_InvalidTimeout, commandLir.Timeout));
+                    throw new ArgumentException(string.Format(Resources.Msg_Err_InvalidTimeout, commandLineArgs.Timeout));
                 }
             }
             catch (ArgumentException ex)
@@ -429,8 +429,7 @@ namespace TorvaTra.RALTALIX
                 }
 
                 // A type that is not a ConfigBase gives null here, not an exception.
-                var config = (Activator.CreateInstance(type, args) as ConfigBase);
-                return config;
+                return (Activator.CreateInstance(type, args) as ConfigBase);
             }
             catch (GenerateClassException)
             {

@@ -56,10 +56,10 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
                     var c = Expression.Constant(propertyName);
                     // Indexed access such as source["Name"]; the guard appended below keeps a null
                     // source from throwing when the compiled reader runs.
-                    var pItemExperssion = Expression.Property(fromInstanceExpression, "Item", c);
-                    var p1 = builder.CreateVariable(pItemExperssion.Type, "item");
+                    var pItemExpression = Expression.Property(fromInstanceExpression, "Item", c);
+                    var p1 = builder.CreateVariable(pItemExpression.Type, "item");
                     builder.AppendCondition(Expression.NotEqual(fromInstanceExpression, Expression.Constant(null, fromType))
-                        , Expression.Assign(p1, Expression.Convert(pItemExperssion, p1.Type))
+                        , Expression.Assign(p1, Expression.Convert(pItemExpression, p1.Type))
                         , Expression.Assign(p1, Expression.Constant(null, p1.Type)));
 
                     // Indexer results that expose a Value member are unwrapped one more level;
@@ -71,11 +71,11 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
                     }
 
                     var p2 = builder.CreateVariable(valueProperty.PropertyType, null);
-                    var pValueExperssion = Expression.Property(p1, valueProperty);
-                    Type rt = pValueExperssion.Type;
+                    var pValueExpression = Expression.Property(p1, valueProperty);
+                    Type rt = pValueExpression.Type;
                     // Null item gives a null value instead of a dereference failure.
                     builder.AppendCondition(Expression.NotEqual(p1, Expression.Constant(null, p1.Type))
-                        , Expression.Assign(p2, Expression.Convert(pValueExperssion, rt))
+                        , Expression.Assign(p2, Expression.Convert(pValueExpression, rt))
                         , Expression.Assign(p2, Expression.Constant(null, rt)));
 
                     return p2;
@@ -108,9 +108,8 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
         internal static IReadOnlyList<T> GetPSDataPassInstallCheck<T>(string cmd, Func<object, T> func) where T : DirectXmlBase
         {
             IReadOnlyList<object> list = PSCommandUtil.GetCmdResultData(cmd, null);
-            IReadOnlyList<T> result = ToDirectXmlList(list,
+            return ToDirectXmlList(list,
                 o => func(o));
-            return result;
         }
     }
 }

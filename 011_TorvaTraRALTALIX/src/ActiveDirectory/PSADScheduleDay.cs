@@ -49,19 +49,18 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
 
             PSADSchedule GetIntervalData(DayOfWeek day, int hour)
             {
-                bool?[] intervarlData = new bool?[] { defaultFirstInterval, defaultSecondInterval, defaultThirdInterval, defaultForthInterval };
+                bool?[] intervalData = new bool?[] { defaultFirstInterval, defaultSecondInterval, defaultThirdInterval, defaultForthInterval };
                 if (rawSchedule != null)
                 {
                     for (int i = 0; i < 4; i++)
                     {
                         // Raw data overrides all four defaults, e.g. [1, 13, 2] is Monday, 13:00,
                         // third interval.
-                        intervarlData[i] = rawSchedule[(int)day, hour, i];
+                        intervalData[i] = rawSchedule[(int)day, hour, i];
                     }
                 }
 
-                PSADSchedule s = new PSADSchedule(hour, intervarlData);
-                return s;
+                return new PSADSchedule(hour, intervalData);
             }
 
             foreach (DayOfWeek day in Enum.GetValues(typeof(DayOfWeek)))

@@ -122,8 +122,7 @@ namespace TorvaTra.RALTALIX.ComputerManagement
                     }
                     else
                     {
-                        var sid = SidCommon.ToStringSidBytes((Byte[])m.Properties["objectSid"]?.Value);
-                        text = sid;
+                        text = SidCommon.ToStringSidBytes((Byte[])m.Properties["objectSid"]?.Value);
                     }
                     results.Add(text);
                 }

@@ -90,7 +90,7 @@ namespace TorvaTra.RALTALIX.ComputerManagement
         {
             this.SetUserEntries();
 
-            var sids = LocalComputer.UserMemberOf;
+            var userGroups = LocalComputer.UserMemberOf;
 
             string wql = @"SELECT * FROM Win32_UserAccount{0}";
             string localAccount = @" WHERE LocalAccount = True";
@@ -122,7 +122,7 @@ namespace TorvaTra.RALTALIX.ComputerManagement
                         user.ADSI = GetUserDirEntry(sid);
 
                         // A user with no entry in the membership map gets null groups.
-                        string[] groups = sids.GetValueOrDefault(user.SID);
+                        string[] groups = userGroups.GetValueOrDefault(user.SID);
                         user.SetGroups(groups != null ? groups.ToList() : null);
 
                         this.Users.Add(user);

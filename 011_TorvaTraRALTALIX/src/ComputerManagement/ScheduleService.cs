@@ -77,17 +77,17 @@ namespace TorvaTra.RALTALIX.ComputerManagement
         {
             try
             {
-                string tab_xml = this.GetTaskXml(path, name);
-                XmlDocument tab_doc = new XmlDocument();
+                string task_xml = this.GetTaskXml(path, name);
+                XmlDocument task_doc = new XmlDocument();
                 XmlDocument new_doc = new XmlDocument();
 
-                tab_doc.LoadXml(tab_xml);
+                task_doc.LoadXml(task_xml);
 
                 // The document is saved and read back through XmlReaderEx. The XPaths below use no
                 // namespace prefix, so they only match on the reloaded document.
                 using (MemoryStream ms = new MemoryStream())
                 {
-                    tab_doc.Save(ms);
+                    task_doc.Save(ms);
 
                     ms.Flush();
                     // Rewind after saving, or the reader would start at the end of the stream.

@@ -213,8 +213,7 @@ namespace TorvaTra.RALTALIX.CustomExtensions
         /// <returns>対象文字列が含まれている場合は任意のValueを返す。存在しない場合はnull。</returns>
         public string GetValue(string key, string defaultValue)
         {
-            var src = this.GetValueOrDefault(key, defaultValue)?.ToString();
-            return src;
+            return this.GetValueOrDefault(key, defaultValue)?.ToString();
         }
         /// <summary>
         /// 任意のKeyの値をFuncで処理する

@@ -66,16 +66,16 @@ namespace TorvaTra.RALTALIX.DateAndTime
 
             // FindSystemTimeZoneById throws if TzRegKeyName is null or no zone has that id. In
             // that case the display name is left null.
-            TimeZoneInfo coreName = null;
+            TimeZoneInfo timeZone = null;
             if (_tzRegKeyName != null)
             {
-                try { coreName = TimeZoneInfo.FindSystemTimeZoneById(_tzRegKeyName); }
+                try { timeZone = TimeZoneInfo.FindSystemTimeZoneById(_tzRegKeyName); }
                 catch (TimeZoneNotFoundException) { }
                 catch (InvalidTimeZoneException) { }
             }
-            if(coreName != null)
+            if(timeZone != null)
             {
-                _tzRegDisplayName = coreName.DisplayName;
+                _tzRegDisplayName = timeZone.DisplayName;
             }
         }
     }

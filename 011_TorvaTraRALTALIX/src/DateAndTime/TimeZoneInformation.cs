@@ -27,15 +27,15 @@ namespace TorvaTra.RALTALIX.DateAndTime
 
             // An unknown or null key name makes FindSystemTimeZoneById throw, so the display name
             // and DST fields are filled only for a zone that resolves.
-            System.TimeZoneInfo coreName = null;
-            try { coreName = System.TimeZoneInfo.FindSystemTimeZoneById(_timeZoneKeyName); }
+            System.TimeZoneInfo timeZone = null;
+            try { timeZone = System.TimeZoneInfo.FindSystemTimeZoneById(_timeZoneKeyName); }
             catch (System.ArgumentNullException) { }
             catch (System.TimeZoneNotFoundException) { }
             catch (System.InvalidTimeZoneException) { }
-            if (coreName != null)
+            if (timeZone != null)
             {
-                _timeZoneDisplayName = coreName.DisplayName;
-                _supportsDaylightSavingTime = CollectCommon.FormatBoolString(coreName.SupportsDaylightSavingTime);
+                _timeZoneDisplayName = timeZone.DisplayName;
+                _supportsDaylightSavingTime = CollectCommon.FormatBoolString(timeZone.SupportsDaylightSavingTime);
             }
         }
     }

@@ -50,13 +50,13 @@ namespace TorvaTra.RALTALIX.Firewall
 
         protected void SetProperties(string authSetId, string value)
         {
-            FirewallConst.PolicyStoreSourceType addressType;
+            FirewallConst.PolicyStoreSourceType storeType;
             // Unparsable store types become None, so no registry read happens.
-            if (!Enum.TryParse(value, true, out addressType))
+            if (!Enum.TryParse(value, true, out storeType))
             {
-                addressType = FirewallConst.PolicyStoreSourceType.None;
+                storeType = FirewallConst.PolicyStoreSourceType.None;
             }
-            this.SetProperties(authSetId, addressType);
+            this.SetProperties(authSetId, storeType);
         }
 
         protected void SetProperties(string authSetId, FirewallConst.PolicyStoreSourceType type)

@@ -212,10 +212,10 @@ namespace TorvaTra.RALTALIX.GPO
                 return;
             }
 
-            int subId2 = 0;
+            int childSubId = 0;
 
             // Children of a section restart numbering at 0 under the section's own id.
-            SetChildContents(ref subId2, contentId, element);
+            SetChildContents(ref childSubId, contentId, element);
         }
 
         /// <summary>

@@ -95,10 +95,10 @@ namespace TorvaTra.RALTALIX.GPO
                 return;
             }
 
-            var gpoNameElemtent = titleTable.GetSingleChildElement(@"tr/td", o => StringEx.CompareEquals(o.Class, "gponame"));
-            if (gpoNameElemtent != null)
+            var gpoNameElement = titleTable.GetSingleChildElement(@"tr/td", o => StringEx.CompareEquals(o.Class, "gponame"));
+            if (gpoNameElement != null)
             {
-                GpoName = gpoNameElemtent.Text;
+                GpoName = gpoNameElement.Text;
             }
 
             var dtStampElement = titleTable.GetSingleChildElement(@"tr/td", o => StringEx.CompareEquals(o.Id, "dtstamp"));

@@ -20,12 +20,12 @@ namespace TorvaTra.RALTALIX.IIS
         {
             get
             {
-                var pr = this.root;
-                if (pr == null)
+                var element = this.root;
+                if (element == null)
                 {
                     return null;
                 }
-                return pr.GetSingleChildXElement("moduleProviders");
+                return element.GetSingleChildXElement("moduleProviders");
             }
         }
 

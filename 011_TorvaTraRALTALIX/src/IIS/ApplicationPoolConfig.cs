@@ -15,12 +15,12 @@ namespace TorvaTra.RALTALIX.IIS
         {
             get
             {
-                var pr = this.root;
-                if (pr == null)
+                var element = this.root;
+                if (element == null)
                 {
                     return null;
                 }
-                return pr.GetSingleChildXElement("recycling");
+                return element.GetSingleChildXElement("recycling");
             }
         }
 

@@ -39,21 +39,21 @@ namespace TorvaTra.RALTALIX.IIS
             _schemaDir = Path.Combine(configDir, "schema");
             _configDir = configDir;
 
-            using (var iIsSchema = new IISSchema(_schemaDir))
+            using (var iisSchema = new IISSchema(_schemaDir))
             {
-                IsSupportedHsts = iIsSchema.HasSiteDefaultsHsts;
+                IsSupportedHsts = iisSchema.HasSiteDefaultsHsts;
 
-                var redData = new RedirectionData(iIsSchema);
+                var redData = new RedirectionData(iisSchema);
                 _redirectionData = new RedirectionData(redData);
 
                 // Redirection is always read from the install-path config folder. The schema
                 // folder also stays under the install path even when the config folder is
                 // redirected.
-                using (var configurationRedIrection = new RedirectionConfig(configDir))
+                using (var redirectionConfig = new RedirectionConfig(configDir))
                 {
-                    if (configurationRedIrection.Enabled)
+                    if (redirectionConfig.Enabled)
                     {
-                        var path = configurationRedIrection.Path;
+                        var path = redirectionConfig.Path;
                         if (!string.IsNullOrEmpty(path))
                         {
                             // From here on, applicationHost.config and administration.config are
@@ -61,13 +61,13 @@ namespace TorvaTra.RALTALIX.IIS
                             _configDir = path;
                         }
                     }
-                    _redirectionData.SetConfig(configurationRedIrection);
+                    _redirectionData.SetConfig(redirectionConfig);
                 }
 
                 using (var applicationHostConfig = new ApplicationHostConfig(_configDir))
                 {
-                    SetApplicationPoolDefaults(iIsSchema, applicationHostConfig);
-                    SetSiteDefault(iIsSchema, applicationHostConfig);
+                    SetApplicationPoolDefaults(iisSchema, applicationHostConfig);
+                    SetSiteDefault(iisSchema, applicationHostConfig);
 
                     // The .NET Framework 4 folder's Config subfolder holds the machine-level root
                     // web.config (Framework64 for a 64-bit process, Framework for a 32-bit one),
@@ -76,8 +76,8 @@ namespace TorvaTra.RALTALIX.IIS
                     var windowsDir = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
                     if (!string.IsNullOrEmpty(windowsDir))
                     {
-                        var asNetRootDir = Path.Combine(windowsDir, "Microsoft.NET", Environment.Is64BitProcess ? "Framework64" : "Framework", "v4.0.30319");
-                        _aspNetRootWebConfDir = Path.Combine(asNetRootDir, "Config");
+                        var aspNetRootDir = Path.Combine(windowsDir, "Microsoft.NET", Environment.Is64BitProcess ? "Framework64" : "Framework", "v4.0.30319");
+                        _aspNetRootWebConfDir = Path.Combine(aspNetRootDir, "Config");
                     }
 
                     using (var aspNetConfig = new WebConfig(_aspNetRootWebConfDir, false))
@@ -88,7 +88,7 @@ namespace TorvaTra.RALTALIX.IIS
                             // list into the default web site data.
                             SetFeaturesDefault(adminConfig, applicationHostConfig, aspNetConfig, currentMachine);
                         }
-                        SetDefaultWebSiteData(iIsSchema, applicationHostConfig, aspNetConfig);
+                        SetDefaultWebSiteData(iisSchema, applicationHostConfig, aspNetConfig);
                     }
                 }
             }

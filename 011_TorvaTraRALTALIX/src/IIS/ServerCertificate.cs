@@ -36,19 +36,19 @@ namespace TorvaTra.RALTALIX.IIS
 
     public IReadOnlyList<RegDataDictionary> GetLocalmachineMyCertList()
     {
-      return GetLocalmachineCertList("My");
+      return GetLocalMachineCertList("My");
     }
 
     public IReadOnlyList<RegDataDictionary> GetLocalmachineWebHostingCertList()
     {
-      return GetLocalmachineCertList("WebHosting");
+      return GetLocalMachineCertList("WebHosting");
     }
 
     /// <summary>
     /// Returns an empty collection for a null or empty store name; rows come out sorted by
     /// FriendlyName.
     /// </summary>
-    private RegDataDictionaryCollection<RegDataDictionary> GetLocalmachineCertList(string storeName)
+    private RegDataDictionaryCollection<RegDataDictionary> GetLocalMachineCertList(string storeName)
     {
       var collection = new RegDataDictionaryCollection<RegDataDictionary>();
 

@@ -317,9 +317,9 @@ namespace TorvaTra.RALTALIX.IIS {
                 // with ".exe" and ".dll" give ".exe, .dll".
                 List<string> value = new List<string>();
                 foreach (var item in add) {
-                    string fileExtension = item.GetXAttributeValue(attrName);
-                    if (fileExtension != null) {
-                        value.Add(fileExtension);
+                    string attrValue = item.GetXAttributeValue(attrName);
+                    if (attrValue != null) {
+                        value.Add(attrValue);
                     }
                 }
                 // If no add entry carried the attribute, the key is still written, with a null

@@ -176,8 +176,8 @@ namespace TorvaTra.RALTALIX.IIS
             }
             foreach (var item in targetRoot.Elements())
             {
-                var si = destRoot.GetEqualsChildElement(item);
-                if (si == null)
+                var destChild = destRoot.GetEqualsChildElement(item);
+                if (destChild == null)
                 {
                     destRoot.Add(new XElement(item));
                     continue;
@@ -187,7 +187,7 @@ namespace TorvaTra.RALTALIX.IIS
                 {
                     continue;
                 }
-                MergeElements(ref si, item);
+                MergeElements(ref destChild, item);
             }
         }
     }

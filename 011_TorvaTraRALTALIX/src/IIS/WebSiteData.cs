@@ -1047,7 +1047,7 @@ namespace TorvaTra.RALTALIX.IIS
                     // 4294967295 is the largest value of a 32-bit unsigned integer; a MaxSize
                     // truncate size of exactly that value is shown as rollover "None" and the size
                     // itself is cleared from the result.
-                    if (iTruncateSize == 4294967295)
+                    if (iTruncateSize == uint.MaxValue)
                     {
                         rolloverMethod = "None";
                         data.UpdateValue("truncateSize", null);
@@ -1119,9 +1119,9 @@ namespace TorvaTra.RALTALIX.IIS
             OverwrieInheritanceTable(ref _defaultDocumentFiles, config.GetDefaultDocumentFilesTable(), EqualsOverrideModeDeny("DefaultDocument"));
             _requestFiltering.AddRangeOverwrite(config.GetRequestFilteringData());
             _requestFilteringFileExtensions.AddRangeOverwrite(config.GetRequestFilteringFileExtensionsData());
-            var requestFilteringfileExtensionList = config.GetRequestFilteringFileExtensionsTable();
-            IISSchema.ApplyCollectionSchemaFileExtension(requestFilteringfileExtensionList);
-            OverwrieInheritanceTable(ref _requestFilteringFileExtensionList, requestFilteringfileExtensionList, EqualsOverrideModeDeny("RequestFiltering"));
+            var requestFilteringFileExtensionList = config.GetRequestFilteringFileExtensionsTable();
+            IISSchema.ApplyCollectionSchemaFileExtension(requestFilteringFileExtensionList);
+            OverwrieInheritanceTable(ref _requestFilteringFileExtensionList, requestFilteringFileExtensionList, EqualsOverrideModeDeny("RequestFiltering"));
             _requestFilteringRequestLimits.AddRangeOverwrite(config.GetRequestFilteringRequestLimitsData());
             _requestFilteringVerbs.AddRangeOverwrite(config.GetRequestFilteringVerbsData());
             OverwrieInheritanceTable(ref _requestFilteringVerbsList, config.GetRequestFilteringVerbsTable(), EqualsOverrideModeDeny("RequestFiltering"));
@@ -1157,9 +1157,9 @@ namespace TorvaTra.RALTALIX.IIS
             _urlCompression.AddRangeOverwrite(config.GetUrlCompressionData());
             _httpCompression.AddRangeOverwrite(config.GetHttpCompressionData());
             _caching.AddRangeOverwrite(config.GetCachingnData());
-            var ccProfiles = config.GetCachingProfilesTable();
-            IISSchema.ApplyCollectionSchemaCachingProfiles(ccProfiles);
-            OverwrieInheritanceTable(ref _cachingProfilesList, ccProfiles, EqualsOverrideModeDeny("NativeCaching"));
+            var cachingProfiles = config.GetCachingProfilesTable();
+            IISSchema.ApplyCollectionSchemaCachingProfiles(cachingProfiles);
+            OverwrieInheritanceTable(ref _cachingProfilesList, cachingProfiles, EqualsOverrideModeDeny("NativeCaching"));
             _httpLogging.AddRangeOverwrite(config.GetHttpLoggingData());
         }
 
@@ -1211,11 +1211,11 @@ namespace TorvaTra.RALTALIX.IIS
                 return;
             }
 
-            // entryType is captured by the delegate and read only when vp runs, so the change to
+            // entryType is captured by the delegate and read only when copyTable runs, so the change to
             // Inheritance below still applies to every table copied after it.
             var entryType = EntryType.Local;
 
-            CopyTableHandler vp =
+            CopyTableHandler copyTable =
                 delegate(RegDataDictionaryCollection<IISRecordDictionary> fromTable, ref RegDataDictionaryCollection<IISRecordDictionary> toTable)
                 {
                     if (fromTable == null)
@@ -1236,32 +1236,32 @@ namespace TorvaTra.RALTALIX.IIS
             // Every element is cloned rather than shared, so later merges into this instance never
             // change the source site.
             _httpProtocol = data.HttpProtocol.Clone();
-            vp(data.CustomHeaders, ref _customHeaders);
+            copyTable(data.CustomHeaders, ref _customHeaders);
             _clientCache = data.ClientCache.Clone();
-            vp(data.MimeTypes, ref _mimeTypes);
+            copyTable(data.MimeTypes, ref _mimeTypes);
             _httpErrorsConfig = data.HttpErrorsConfig.Clone();
-            vp(data.HttpErrors, ref _httpErrors);
+            copyTable(data.HttpErrors, ref _httpErrors);
             _directoryBrowse = data.DirectoryBrowse.Clone();
             _defaultDocument = data.DefaultDocument.Clone();
-            vp(data.DefaultDocumentFiles, ref _defaultDocumentFiles);
+            copyTable(data.DefaultDocumentFiles, ref _defaultDocumentFiles);
             _requestFiltering = data.RequestFiltering.Clone();
             _requestFilteringFileExtensions = data.RequestFilteringFileExtensions.Clone();
-            vp(data.RequestFilteringFileExtensionsList, ref _requestFilteringFileExtensionList);
+            copyTable(data.RequestFilteringFileExtensionsList, ref _requestFilteringFileExtensionList);
             _requestFilteringRequestLimits = data.RequestFilteringRequestLimits.Clone();
             _requestFilteringVerbs = data.RequestFilteringVerbs.Clone();
-            vp(data.RequestFilteringVerbsList, ref _requestFilteringVerbsList);
-            vp(data.RequestFilteringFilteringRulesList, ref _requestFilteringFilteringRuleList);
-            vp(data.RequestFilteringHiddenSegmentsList, ref _requestFilteringHiddenSegmentsList);
-            vp(data.RequestFilteringUrlsList, ref _requestFilteringUrlsList);
-            vp(data.RequestFilteringHeaderLimitsList, ref _requestFilteringHeaderLimitsList);
-            vp(data.RequestFilteringQueryStringsList, ref _requestFilteringQueryStringsList);
+            copyTable(data.RequestFilteringVerbsList, ref _requestFilteringVerbsList);
+            copyTable(data.RequestFilteringFilteringRulesList, ref _requestFilteringFilteringRuleList);
+            copyTable(data.RequestFilteringHiddenSegmentsList, ref _requestFilteringHiddenSegmentsList);
+            copyTable(data.RequestFilteringUrlsList, ref _requestFilteringUrlsList);
+            copyTable(data.RequestFilteringHeaderLimitsList, ref _requestFilteringHeaderLimitsList);
+            copyTable(data.RequestFilteringQueryStringsList, ref _requestFilteringQueryStringsList);
             _handlers = data.Handlers.Clone();
-            vp(data.HandlersList, ref _handlersList);
-            vp(data.ModulesList, ref _modules);
+            copyTable(data.HandlersList, ref _handlersList);
+            copyTable(data.ModulesList, ref _modules);
             _securityAccess = data.SecurityAccess.Clone();
             _clientCertificateMappingAuthentication = data.ClientCertificateMappingAuthentication.Clone();
             _windowsAuthentication = data.WindowsAuthentication.Clone();
-            vp(data.WindowsAuthenticationProviders, ref _windowsAuthenticationProviders);
+            copyTable(data.WindowsAuthenticationProviders, ref _windowsAuthenticationProviders);
             _windowsAuthenticationExtendedProtection = data.WindowsAuthenticationExtendedProtection.Clone();
             _digestAuthentication = data.DigestAuthentication.Clone();
             _basicAuthentication = data.BasicAuthentication.Clone();
@@ -1269,7 +1269,7 @@ namespace TorvaTra.RALTALIX.IIS
             _urlCompression = data.UrlCompression.Clone();
             _httpCompression = data.HttpCompression.Clone();
             _caching = data.Caching.Clone();
-            vp(data.CachingProfilesList, ref _cachingProfilesList);
+            copyTable(data.CachingProfilesList, ref _cachingProfilesList);
             _systemWebAuthentication = data.SystemWebAuthentication.Clone();
             _identity = data.SystemWebIdentity.Clone();
             _formsAuthentication = data.FormsAuthentication.Clone();
@@ -1493,24 +1493,24 @@ namespace TorvaTra.RALTALIX.IIS
         {
             // The first feature whose Provider matches the name, ignoring case, decides the
             // result; later matches are ignored.
-            var feature = _features.Where(o => string.Compare(o.Provider, name, StringComparison.OrdinalIgnoreCase) == 0);
+            var matchingFeatures = _features.Where(o => string.Compare(o.Provider, name, StringComparison.OrdinalIgnoreCase) == 0);
             // Where never returns null, so this branch is never taken; a missing feature is
             // handled by the Any check below.
-            if (feature == null)
+            if (matchingFeatures == null)
             {
                 return false;
             }
-            if (!feature.Any())
+            if (!matchingFeatures.Any())
             {
                 return false;
             }
 
-            var f = feature.First();
+            var feature = matchingFeatures.First();
             // Delegation None, ConfigurationRead or Read counts as a locked parent, so the caller
             // treats the section as not overridable at this level; every other delegation value
             // returns false.
-            if (f.Delegation == FeatureDelegation.None || f.Delegation == FeatureDelegation.ConfigurationRead ||
-                f.Delegation == FeatureDelegation.Read)
+            if (feature.Delegation == FeatureDelegation.None || feature.Delegation == FeatureDelegation.ConfigurationRead ||
+                feature.Delegation == FeatureDelegation.Read)
             {
                 return true;
             }

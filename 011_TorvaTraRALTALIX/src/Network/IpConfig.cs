@@ -193,7 +193,7 @@ namespace TorvaTra.RALTALIX.Network
                 else
                 {
                     // 2件目以降（アダプタごとに設定）
-                    CustomExtensions.RegDataDictionary adapters
+                    CustomExtensions.RegDataDictionary adapter
                         = new CustomExtensions.RegDataDictionary();
                     // The name stays null when the header line has no colon, and it is still
                     // stored under AdapterName.
@@ -220,7 +220,7 @@ namespace TorvaTra.RALTALIX.Network
                     }
 
                     // AdapterName is added first so it comes before the parsed properties.
-                    adapters.Add(IpConfig.IpConfigProperties.AdapterName.ToString(), adapterName);
+                    adapter.Add(IpConfig.IpConfigProperties.AdapterName.ToString(), adapterName);
 
                     // 複数IP対応
                     List<CustomExtensions.RegDataDictionary> ipv6s
@@ -239,12 +239,12 @@ namespace TorvaTra.RALTALIX.Network
                         => o.Item1 == IpConfig.IpConfigProperties.IPv4Address);
                     for (int j = 0; pointDatas.Count > j; j++)
                     {
-                        IpConfig.IpConfigProperties target1 = pointDatas[j].Item1;
+                        IpConfig.IpConfigProperties property = pointDatas[j].Item1;
                         string targetData = pointDatas[j].Item2;
-                        string key = target1.ToString();
+                        string key = property.ToString();
                         // Every address line starts its own entry, so an adapter with several
                         // addresses keeps one dictionary per address.
-                        if (target1 == IpConfigProperties.IPv6Address)
+                        if (property == IpConfigProperties.IPv6Address)
                         {
                             CustomExtensions.RegDataDictionary addr
                                 = new CustomExtensions.RegDataDictionary();
@@ -253,7 +253,7 @@ namespace TorvaTra.RALTALIX.Network
                                 targetData);
                             ipv6s.Add(addr);
                         }
-                        else if (target1 == IpConfigProperties.IPv4Address)
+                        else if (property == IpConfigProperties.IPv4Address)
                         {
                             CustomExtensions.RegDataDictionary addr
                                 = new CustomExtensions.RegDataDictionary();
@@ -267,7 +267,7 @@ namespace TorvaTra.RALTALIX.Network
                             // A subnet mask or lease line is attached to the address it follows.
                             // For example, with IPv4 at 3 and a mask at 4, pointIPv6 is -1, so the
                             // mask goes to the last IPv4 entry.
-                            if (IpAddressProperties.Any(o => o == target1))
+                            if (IpAddressProperties.Any(o => o == property))
                             {
                                 // アドレス情報のデータか
                                 if (pointIPv6 > 0)
@@ -278,14 +278,14 @@ namespace TorvaTra.RALTALIX.Network
                                     if ((j > pointIPv6 && pointIPv6 > pointIPv4)
                                         || (pointIPv4 > j && j > pointIPv6))
                                     {
-                                        var target2 = ipv6s.Last();
-                                        if (target2.ContainsKey(key))
+                                        var lastAddress = ipv6s.Last();
+                                        if (lastAddress.ContainsKey(key))
                                         {
                                             // Only the first value of a key is kept for each
                                             // address, and later duplicates are dropped.
                                             continue;
                                         }
-                                        target2.Add(key, targetData);
+                                        lastAddress.Add(key, targetData);
                                         continue;
                                     }
                                 }
@@ -294,37 +294,37 @@ namespace TorvaTra.RALTALIX.Network
                                 // through to the adapter data.
                                 if (pointIPv4 > 0)
                                 {
-                                    var target2 = ipv4s.Last();
-                                    if (target2.ContainsKey(key))
+                                    var lastAddress = ipv4s.Last();
+                                    if (lastAddress.ContainsKey(key))
                                     {
                                         continue;
                                     }
-                                    target2.Add(key, targetData);
+                                    lastAddress.Add(key, targetData);
                                     continue;
                                 }
                             }
 
                             // adapter情報に追加
-                            if (adapters.ContainsKey(key))
+                            if (adapter.ContainsKey(key))
                             {
                                 // 同一プロパティがあれば　改行コードで結合
-                                adapters.AppendLine(key, targetData);
+                                adapter.AppendLine(key, targetData);
                             }
                             else
                             {
                                 // A repeated key in the adapter data, such as a second DNS server
                                 // line, is joined to the first with a newline by AppendLine above.
-                                adapters.Add(key, targetData);
+                                adapter.Add(key, targetData);
                             }
                         }
                     }
                     // The address lists are added even when they are empty, so consumers can
                     // expect both keys on every adapter.
-                    adapters.Add(IpConfig.IpConfigProperties.IPv6Address.ToString(), ipv6s);
-                    adapters.Add(IpConfig.IpConfigProperties.IPv4Address.ToString(), ipv4s);
+                    adapter.Add(IpConfig.IpConfigProperties.IPv6Address.ToString(), ipv6s);
+                    adapter.Add(IpConfig.IpConfigProperties.IPv4Address.ToString(), ipv4s);
 
                     // Adapterを追加
-                    _networkAdapters.Add(adapters);
+                    _networkAdapters.Add(adapter);
                 }
             }
         }

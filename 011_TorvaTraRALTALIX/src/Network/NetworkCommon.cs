@@ -27,7 +27,7 @@ namespace TorvaTra.RALTALIX.Network
             NetworkConst.NetProfiles ps = (NetworkConst.NetProfiles)profiles;
             // For example, a profile value of 0 or a value with the Domain bit set both report
             // Domain as true.
-            if ((int)ps == 0 || (ps & target) != 0)
+            if (profiles == 0 || (ps & target) != 0)
             {
                 result = true;
             }
@@ -45,7 +45,6 @@ namespace TorvaTra.RALTALIX.Network
         /// <summary>FQDN を取得する</summary>
         public static string GetFqdn(string ipAddress)
         {
-            string result = null;
             try
             {
                 // Any lookup failure, including an invalid address, is swallowed and returns null.
@@ -56,7 +55,7 @@ namespace TorvaTra.RALTALIX.Network
             {
             }
 
-            return result;
+            return null;
         }
     }
 }

@@ -73,8 +73,7 @@ namespace TorvaTra.RALTALIX.Policy
                 // The declaration is rewritten before saving. This throws if the loaded document
                 // has no declaration.
                 xml.Declaration.Encoding = "UTF-8";
-                var options = SaveOptions.None;
-                xml.Save(outMs, options);
+                xml.Save(outMs, SaveOptions.None);
 
                 // Streamからテキスト変換
                 string retXml = null;

@@ -16,8 +16,6 @@ namespace TorvaTra.RALTALIX.RegistryAccess
 		/// </summary>
 		public static List<RegDataDictionary> GetDhcpServerBootFileTable()
 		{
-			const string strSubKey = RegDhcpServer.PathHKLMDhcpServerParameters;
-
 			var retDatas = new List<RegDataDictionary>();
 
 			void AddData(object data)
@@ -27,7 +25,7 @@ namespace TorvaTra.RALTALIX.RegistryAccess
 				retDatas.Add(reg);
 			}
 
-			RegDataDictionary regData = RegistryData.GetLocalMachineData(strSubKey).ToRegData();
+			RegDataDictionary regData = RegistryData.GetLocalMachineData(PathHKLMDhcpServerParameters).ToRegData();
 			var datas = regData.GetObjectValue("BootFileTable");
 			if (datas == null) return retDatas;
 
@@ -50,8 +48,7 @@ namespace TorvaTra.RALTALIX.RegistryAccess
 
 		public static RegDataDictionary GetDhcpServerParameters()
 		{
-			const string strSubKey = RegDhcpServer.PathHKLMDhcpServerParameters;
-			return RegistryData.GetLocalMachineData(strSubKey).ToRegData();
+			return RegistryData.GetLocalMachineData(PathHKLMDhcpServerParameters).ToRegData();
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace TorvaTra.RALTALIX.Security
 	{
 		private string _aceType;
 
-		private string _aceFlgs;
+		private string _aceFlags;
 
 		private string _rights;
 
@@ -25,7 +25,7 @@ namespace TorvaTra.RALTALIX.Security
 
 		public string AceFlgs
 		{
-			get { return _aceFlgs; }
+			get { return _aceFlags; }
 		}
 
 		public string Rights
@@ -64,7 +64,7 @@ namespace TorvaTra.RALTALIX.Security
 			if (splAce.Length > 5)
 			{
 				_aceType = splAce[0];
-				_aceFlgs = splAce[1];
+				_aceFlags = splAce[1];
 				_rights = splAce[2];
 				_objGUID = splAce[3];
 				_inheritObj = splAce[4];

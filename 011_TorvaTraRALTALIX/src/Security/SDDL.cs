@@ -103,8 +103,7 @@ namespace TorvaTra.RALTALIX.Security
 			{
 				foreach (string ace in _listAce)
 				{
-					var facl = new ACE(ace);
-					aces.Add(facl);
+					aces.Add(new ACE(ace));
 				}
 			}
 

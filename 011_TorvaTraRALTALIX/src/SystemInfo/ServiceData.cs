@@ -80,7 +80,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
             _timeout = scTimeout;
             // SetSCCmdString must run after SetRegProperties. It reads RebootMessage and
             // FailureCommand, which SetRegProperties fills in.
-            SetWin32ServicePropeties();
+            SetWin32ServiceProperties();
             SetRegProperties();
             SetSCCmdString();
         }
@@ -102,8 +102,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
         /// </summary>
         private static int GetFailureActionData(byte failureAction)
         {
-            var ret = (failureAction & 0x03) ^ ((failureAction & 0x02) >> 1);
-            return ret;
+            return (failureAction & 0x03) ^ ((failureAction & 0x02) >> 1);
         }
 
         private void SetRegProperties()
@@ -168,7 +167,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
             Description = Common.ExternalLibraryMsg.ExtractMsgFromDLL(description);
         }
 
-        private void SetWin32ServicePropeties()
+        private void SetWin32ServiceProperties()
         {
             var queryString = string.Format(Query, Name);
             using (var searcher = new ManagementObjectSearcher(queryString))
@@ -245,8 +244,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
                         var match = Regex.Match(prm, ptn);
                         if (match.Success)
                         {
-                            var errm = match.Groups[1].Value;
-                            prm = errm.Replace(" /fail=%1%", string.Empty);
+                            prm = match.Groups[1].Value.Replace(" /fail=%1%", string.Empty);
                             prm = prm.Trim();
                             failError = "1";
                             break;

@@ -114,7 +114,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
                     dateString = GetLastWriteTime(hKey, view, key);
                 }
                 var parentNameByKey = GetParentNameFromRegKey(hKey, view, key);
-                var cbsp = new UninstallAnUpdate
+                var update = new UninstallAnUpdate
                 {
                     DisplayName = displayName,
                     ProgramName = parentName,
@@ -123,7 +123,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
                     Publisher = dic.GetValueOrDefault("Publisher"),
                     InstallDate = dateString
                 };
-                retList.Add(cbsp);
+                retList.Add(update);
             }
             return retList;
         }
@@ -141,8 +141,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
             }
             if (parentId == null) { return null; }
             
-            var name = RegInstalledProgram.GetProgramDisplayName(hKey, view, parentId);
-            return name;
+            return RegInstalledProgram.GetProgramDisplayName(hKey, view, parentId);
         }
 
 
@@ -241,13 +240,13 @@ namespace TorvaTra.RALTALIX.SystemInfo
                             Description = entity["Description"]?.ToString(),
                             Caption = entity["Caption"]?.ToString()
                         };
-                        DateTime ot;
+                        DateTime installedOn;
                         // InstalledOn may be missing or unparsable. In that case both date fields
                         // stay null and the hotfix is still listed.
-                        if (DateTime.TryParse(entity["InstalledOn"]?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out ot))
+                        if (DateTime.TryParse(entity["InstalledOn"]?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out installedOn))
                         {
-                            update.InstallDateDateTime = ot;
-                            update.InstallDate = ot.ToString("yyyyMMdd");
+                            update.InstallDateDateTime = installedOn;
+                            update.InstallDate = installedOn.ToString("yyyyMMdd");
                         }
 
                         // Hotfixes have no parent entry, so they are all grouped under one fixed

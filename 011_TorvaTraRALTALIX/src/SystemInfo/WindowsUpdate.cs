@@ -22,7 +22,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
     [DirectXml(WithoutRootNode = true)]
     public class WindowsUpdate : RegDirectXml
     {
-        #region #001 --- WU Settings
+        #region WU Settings
 
         [RegistryValue(RootId = 0, Name = @"SmartActiveHoursState\Value")]
         [RegistryValue(RootId = 1, Name = @"UpdatePlatform\UX\Configurations\SmartActiveHoursState")]
@@ -89,7 +89,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
 
         private string _pauseFeatureUpdates;
 
-        #region #002 --- PauseUpdatesExpiryTime
+        #region PauseUpdatesExpiryTime
 
         private string _pauseUpdatesExpiryTime;
 
@@ -104,9 +104,9 @@ namespace TorvaTra.RALTALIX.SystemInfo
             get { return CollectCommon.ConvertLocalDate(_pauseUpdatesExpiryTime); }
             set { _pauseUpdatesExpiryTime = value; }
         }
-        #endregion #002
+        #endregion
 
-        #region #003 --- Deferral Settings
+        #region Deferral Settings
 
         [RegistryValue(RootId = 0, Name = @"BranchReadinessLevel\Value")]
         [RegistryValue(RootId = 2, Name = @"UX\Settings\BranchReadinessLevel")]
@@ -123,9 +123,9 @@ namespace TorvaTra.RALTALIX.SystemInfo
         [DirectXmlProperty(13, ElementName = "WUDeferQualityUpdatesPeriodInDays")]
         public string DeferQualityUpdatesPeriodInDays { get; set; }
 
-        #endregion #003
+        #endregion
 
-        #endregion #
+        #endregion
 
         #region constructor
 
@@ -146,7 +146,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
 
             if (!int.TryParse(hour, out var hourValue))
             {
-                return hour.ToString();
+                return hour;
             }
 
             TimeSpan timeSpan = new TimeSpan(hourValue, 0, 0)   ;

@@ -102,9 +102,7 @@ namespace TorvaTra.RALTALIX.Util
             }
 
             // Strips only leading and trailing CR and LF; line breaks inside the text stay.
-            var resultValue = value.Trim('\r', '\n');
-
-            return resultValue;
+            return value.Trim('\r', '\n');
         }
 
         public static string ReadTextFile(string path)

@@ -1042,14 +1042,14 @@ namespace TorvaTra.RALTALIX.WMI
                 // Only arrays that also expose IEnumerable<object> are split. Other enumerables,
                 // such as a string[] seen through that interface or a primitive array, fall back
                 // to a single entry that holds the raw value and no operator.
-                var value2 = value as System.Collections.Generic.IEnumerable<object>;
-                if (value2 == null)
+                var values = value as System.Collections.Generic.IEnumerable<object>;
+                if (values == null)
                 {
                     yield return CreateConditionData(name, null, value);
                     continue;
                 }
                 //先查找条件操作符所在位置
-                int[] indexes = value2.Select((v, i) => new { v = v, i = i }).Where(o => ConditionOperators.Any(ope => string.Compare(ope, o.v.ToString(), StringComparison.OrdinalIgnoreCase) == 0)).Select(o => o.i).ToArray();
+                int[] indexes = values.Select((v, i) => new { v = v, i = i }).Where(o => ConditionOperators.Any(ope => string.Compare(ope, o.v.ToString(), StringComparison.OrdinalIgnoreCase) == 0)).Select(o => o.i).ToArray();
                 // An array with no operator in it is kept whole as one entry with a null operator,
                 // so no data is lost.
                 if (!indexes.Any())
@@ -1063,7 +1063,7 @@ namespace TorvaTra.RALTALIX.WMI
                 // NE with "c".
                 for (int i = 0; i < indexes.Length; i++)
                 {
-                    string conditionOperator = value2.ElementAt(indexes[i]).ToString();//条件操作符
+                    string conditionOperator = values.ElementAt(indexes[i]).ToString();//条件操作符
                     string conditionValue = null;//条件值
                     int conditionValueCount = 0;
                     if (indexes.Length > i + 1)
@@ -1077,7 +1077,7 @@ namespace TorvaTra.RALTALIX.WMI
                     {
                         // The last operator runs to the end of the array. With 5 elements and the
                         // operator at 3, the count is 2, which is the operator and one value.
-                        conditionValueCount = value2.Count() - indexes[i];
+                        conditionValueCount = values.Count() - indexes[i];
                     }
                     // An operator followed at once by another operator, or sitting at the end of
                     // the array, gets a null value rather than an empty string.
@@ -1086,7 +1086,7 @@ namespace TorvaTra.RALTALIX.WMI
                         // The values are joined with ", " so the display shows one string per
                         // condition. GetRange starts just after the operator, so the operator
                         // itself is never part of the value.
-                        conditionValue = string.Join(", ", value2.ToList().GetRange(indexes[i] + 1, conditionValueCount - 1));
+                        conditionValue = string.Join(", ", values.ToList().GetRange(indexes[i] + 1, conditionValueCount - 1));
                     }
                     yield return CreateConditionData(name, conditionOperator, conditionValue);
                 }

@@ -532,8 +532,6 @@ namespace TorvaTra.RALTALIX.WMI
 
             dnsServerResourceRecordCollection.AddRange(WMIUtil.GetRootMSWindowsDnsData(PathResourceRecord, inParameters, func));
 
-            string[] hostLists = Enum.GetNames(typeof(ResourceRecordTypeHost));
-
             // Zone name is escaped so dots and other characters match literally in the suffix
             // pattern.
             string escapeZoneName = Regex.Escape(inParameters.ZoneName);
@@ -585,9 +583,7 @@ namespace TorvaTra.RALTALIX.WMI
                 ips.AddRange(aaaaCol.Select(o => o.GetObjectSingleRegDataDic(PropertyNameRecordData).GetValue("IPv6Address")).ToList());
 
                 // 個々にRegDataDictionaryを設定すると、RecordDataの数分用意することになるので、List ToStringで代用
-                string ipAddess = string.Join(", ", ips);
-
-                regData.Add(ExtendPropertyNameServerIPAddress, ipAddess);
+                regData.Add(ExtendPropertyNameServerIPAddress, string.Join(", ", ips));
             }
 
             return dnsServerResourceRecordCollection;

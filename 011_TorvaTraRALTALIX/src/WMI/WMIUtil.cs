@@ -92,15 +92,13 @@ namespace TorvaTra.RALTALIX.WMI
             Func<ManagementObject, RegDataDictionary> fun = (mo) =>
             {
                 if (mo == null) { return null; }
-                RegDataDictionary d = mo.ToRegData();
-                return d;
+                return mo.ToRegData();
             };
             return GetWmiData(scope, query, fun);
         }
         public static List<RegDataDictionary> GetWmiData(string scope, string query, Func<ManagementObject, RegDataDictionary> func)
         {
-            List<RegDataDictionary> ret = ExecManagementObjectSearch(scope, query, func);
-            return ret;
+            return ExecManagementObjectSearch(scope, query, func);
         }
 
         public static List<RegDataDictionary> GetManagementClassStaticGetResult<T>(string scope, string path, T parameters, Func<object, List<RegDataDictionary>> func)
@@ -256,39 +254,39 @@ namespace TorvaTra.RALTALIX.WMI
         /// </summary>
         private static void SetInParameters<T>(this ManagementBaseObject inParams, T src)
         {
-            PropertyInfo[] v = src.GetType().GetProperties();
-            if (v == null || v.Length == 0) { return; }
+            PropertyInfo[] properties = src.GetType().GetProperties();
+            if (properties == null || properties.Length == 0) { return; }
             foreach (PropertyData trgProp in inParams.Properties)
             {
                 // SingleOrDefault throws if two properties differ only by case.
-                PropertyInfo attrs = v.SingleOrDefault(o => string.Compare(o.Name, trgProp.Name, StringComparison.OrdinalIgnoreCase) == 0);
-                if (attrs == null) { continue; }
-                object possibles = attrs.GetValue(src);
-                if (possibles == null) { continue; }
-                Type possibleType = possibles.GetType();
+                PropertyInfo property = properties.SingleOrDefault(o => string.Compare(o.Name, trgProp.Name, StringComparison.OrdinalIgnoreCase) == 0);
+                if (property == null) { continue; }
+                object value = property.GetValue(src);
+                if (value == null) { continue; }
+                Type valueType = value.GetType();
                 // Array parameters take arrays as they are, other sequences materialised as
                 // object[], and a scalar wrapped into one element.
                 if (trgProp.IsArray)
                 {
-                    if (possibles.IsArrayOrIEnumerable())
+                    if (value.IsArrayOrIEnumerable())
                     {
-                        if (possibleType.IsArray)
+                        if (valueType.IsArray)
                         {
-                            trgProp.Value = possibles;
+                            trgProp.Value = value;
                         }
                         else
                         {
-                            trgProp.Value = ((IEnumerable)possibles).Cast<object>().ToArray();
+                            trgProp.Value = ((IEnumerable)value).Cast<object>().ToArray();
                         }
                     }
                     else
                     {
-                        trgProp.Value = new object[] { possibles };
+                        trgProp.Value = new object[] { value };
                     }
                 }
                 else
                 {
-                    trgProp.Value = possibles;
+                    trgProp.Value = value;
                 }
             }
         }

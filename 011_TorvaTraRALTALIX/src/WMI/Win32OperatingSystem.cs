@@ -52,8 +52,7 @@ namespace TorvaTra.RALTALIX.WMI
                 // "Windows 10 Pro". Without a '|', Edition is the whole Name.
                 if (!string.IsNullOrEmpty(Name))
                 {
-                    string[] arr = Name.Split('|');
-                    Edition = arr[0];
+                    Edition = Name.Split('|')[0];
                 }
             }
         }
