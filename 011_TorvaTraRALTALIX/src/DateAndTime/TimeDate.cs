@@ -66,13 +66,7 @@ namespace TorvaTra.RALTALIX.DateAndTime
 
             // FindSystemTimeZoneById throws if TzRegKeyName is null or no zone has that id. In
             // that case the display name is left null.
-            TimeZoneInfo timeZone = null;
-            if (_tzRegKeyName != null)
-            {
-                try { timeZone = TimeZoneInfo.FindSystemTimeZoneById(_tzRegKeyName); }
-                catch (TimeZoneNotFoundException) { }
-                catch (InvalidTimeZoneException) { }
-            }
+            var timeZone = TimeZoneInformation.FindSystemTimeZone(_tzRegKeyName);
             if(timeZone != null)
             {
                 _tzRegDisplayName = timeZone.DisplayName;

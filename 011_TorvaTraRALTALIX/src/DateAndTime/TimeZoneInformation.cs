@@ -27,16 +27,27 @@ namespace TorvaTra.RALTALIX.DateAndTime
 
             // An unknown or null key name makes FindSystemTimeZoneById throw, so the display name
             // and DST fields are filled only for a zone that resolves.
-            System.TimeZoneInfo timeZone = null;
-            try { timeZone = System.TimeZoneInfo.FindSystemTimeZoneById(_timeZoneKeyName); }
-            catch (System.ArgumentNullException) { }
-            catch (System.TimeZoneNotFoundException) { }
-            catch (System.InvalidTimeZoneException) { }
+            var timeZone = FindSystemTimeZone(_timeZoneKeyName);
             if (timeZone != null)
             {
                 _timeZoneDisplayName = timeZone.DisplayName;
                 _supportsDaylightSavingTime = CollectCommon.FormatBoolString(timeZone.SupportsDaylightSavingTime);
             }
+        }
+
+        /// <summary>
+        /// The installed time zone with this id, or null when the id is null or names no zone
+        /// installed here.
+        /// </summary>
+        internal static System.TimeZoneInfo FindSystemTimeZone(string id)
+        {
+            if (id == null)
+            {
+                return null;
+            }
+            try { return System.TimeZoneInfo.FindSystemTimeZoneById(id); }
+            catch (System.TimeZoneNotFoundException) { return null; }
+            catch (System.InvalidTimeZoneException) { return null; }
         }
     }
 }
