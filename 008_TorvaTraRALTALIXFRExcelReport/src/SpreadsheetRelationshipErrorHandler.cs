@@ -41,18 +41,9 @@ namespace TorvaTra.RALTALIX.FRExcelReport
                 if(part is not null)
                 {
                     var hyperlinks = part.Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Hyperlinks>().FirstOrDefault();
-                    if(hyperlinks is null)
-                    {
-                        // No hyperlinks node on this sheet, so only the relationship references
-                        // are deleted before moving on to the next sheet.
-                        foreach (string id in relationshipIds)
-                        {
-                            part.DeleteReferenceRelationship(id);
-                        }
-                        continue;
-                    }
-
-                    var hyperlinkElements = hyperlinks.Cast<DocumentFormat.OpenXml.Spreadsheet.Hyperlink>();
+                    // A sheet without a hyperlinks node has only the relationship references to
+                    // delete.
+                    var hyperlinkElements = hyperlinks?.Cast<DocumentFormat.OpenXml.Spreadsheet.Hyperlink>() ?? Enumerable.Empty<DocumentFormat.OpenXml.Spreadsheet.Hyperlink>();
                     // Each relationship is deleted from the part together with the hyperlink
                     // element that points to it.
                     foreach (string id in relationshipIds)
@@ -69,7 +60,7 @@ namespace TorvaTra.RALTALIX.FRExcelReport
                     }
 
                     // delete empty hyperlinks node
-                    if(hyperlinks.HasChildren == false)
+                    if(hyperlinks is not null && hyperlinks.HasChildren == false)
                     {
                         hyperlinks.Remove();
                     }
