@@ -51,7 +51,7 @@ namespace TorvaTra.RALTALIX.FRExcelReport
                 {
                     continue;
                 }
-                var partHyperlinks = part == mainPart ? lstHyperlink : part.RootElement?.Descendants<Hyperlink>() ?? Enumerable.Empty<Hyperlink>();
+                var partHyperlinks = part.RootElement?.Descendants<Hyperlink>() ?? Enumerable.Empty<Hyperlink>();
                 foreach(var id in kv.Value)
                 {
                     // The relationship is deleted before the hyperlink is looked up. Ids are
