@@ -119,11 +119,7 @@ public class ExcelReportBook : OfficeReportDocument
         foreach (WorksheetPart worksheetPart in Document.WorkbookPart.WorksheetParts)
         {
             // Every view of every worksheet is set, not only the first one.
-            if (worksheetPart.Worksheet.SheetViews == null)
-            {
-                continue;
-            }
-            foreach (OpenXmlElement sheetView in worksheetPart.Worksheet.SheetViews)
+            foreach (OpenXmlElement sheetView in worksheetPart.Worksheet.SheetViews ?? Enumerable.Empty<OpenXmlElement>())
             {
                 ((SheetView)sheetView).ShowGridLines = visible;
             }
