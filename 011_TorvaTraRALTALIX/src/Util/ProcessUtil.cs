@@ -48,9 +48,8 @@ namespace TorvaTra.RALTALIX.Util
                     string.Format(Resources.Msg_Err_NullParameter, frame.GetMethod().Name, "cmd"));
             }
 
-            // Doubling each quote keeps embedded quotes inside the outer quotes that CmdParameter
-            // wraps around the command.
-            cmd = cmd.Replace("\"", "\"\"");
+            // The shell strips only the outer quotes that CmdParameter wraps around the command, so
+            // the command's own quotes pass through unchanged.
             var parameters = string.Format(CmdParameter, cmd);
 
             // The command goes through the shell named by ComSpec; /Q turns echo off and /C exits
